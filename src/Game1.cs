@@ -12,7 +12,7 @@ using Box2DX.Common;
 using Box2DX.Collision;
 using Box2DX.Dynamics;
 
-using Color = Microsoft.Xna.Framework.Graphics.Color;
+using Color = Microsoft.Xna.Framework.Color;
 
 namespace slime
 {
@@ -44,6 +44,8 @@ namespace slime
         {
             graphics = new GraphicsDeviceManager(this);
             graphics.IsFullScreen = true;
+            graphics.PreferredBackBufferWidth = 800;
+            graphics.PreferredBackBufferHeight = 640;
             Content.RootDirectory = "Content";
         }
 
@@ -412,6 +414,9 @@ namespace slime
 
                         //床崩れ処理
                         Gimmick.Deterioration();
+
+                        //アイテム取得
+                        Item.ItemGet(GlobalParam.b2dSlime);
 
                     }//if (GlobalParam.SpinFlag == 0)
                     #endregion
@@ -833,6 +838,8 @@ namespace slime
                     Mp = "/ 9999";
                     spriteBatch.DrawString(pFont_impact, Mp, new Vector2(view.TitleSafeArea.Left + 105, view.TitleSafeArea.Top + 12), new Color(255, 0, 0));//文字描画
                     spriteBatch.End();
+
+                    Item.ItemDraw();
                     #endregion
 
                     #endregion//Speace 文字表記

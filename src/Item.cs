@@ -204,7 +204,7 @@ namespace slime
                             break;
 
                         case 6:
-                            // Gravity pair: both write Gravity.Y, so only one may run.
+                            // Gravity pair: both write Gravity_Moving.Y, so only one may run.
                             itembar_x3 = 32;
                             if (ITEMADD[7].active == true)
                                 ITEMADD[7].active = false;
@@ -289,23 +289,24 @@ namespace slime
                             break;
 
                         case 6: /* 重力UP */
-                            // Gravity.Y is negative, so -250 pulls harder than the neutral -200
-                            // and -150 pulls less.
-                            GlobalParam.Gravity.Y = -250;
+                            // Gravity_Moving.Y is negative, so -250 pulls harder than the neutral
+                            // -200 and -150 pulls less. The play frame turns it into the world's
+                            // gravity.
+                            GlobalParam.Gravity_Moving.Y = -250;
                             ITEMADD[i].count++;
                             if (ITEMADD[i].count > ITEM_COUNT)
                             {
-                                GlobalParam.Gravity.Y = -200;
+                                GlobalParam.Gravity_Moving.Y = -200;
                                 ITEMADD[i].active = false;
                             }
                             break;
 
                         case 7: /* 重力DOWN */
-                            GlobalParam.Gravity.Y = -150;
+                            GlobalParam.Gravity_Moving.Y = -150;
                             ITEMADD[i].count++;
                             if (ITEMADD[i].count > ITEM_COUNT)
                             {
-                                GlobalParam.Gravity.Y = -200;
+                                GlobalParam.Gravity_Moving.Y = -200;
                                 ITEMADD[i].active = false;
                             }
                             break;
@@ -455,12 +456,12 @@ namespace slime
                             break;
 
                         case 6:
-                            GlobalParam.Gravity.Y = -200;
+                            GlobalParam.Gravity_Moving.Y = -200;
                             ITEMADD[i].active = false;
                             break;
 
                         case 7:
-                            GlobalParam.Gravity.Y = -200;
+                            GlobalParam.Gravity_Moving.Y = -200;
                             ITEMADD[i].active = false;
                             break;
                     }

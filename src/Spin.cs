@@ -170,10 +170,9 @@ namespace slime
                  
                  if (GlobalParam.Stage_Type != 1 && GlobalParam.Stage_Type != 5 )
                  {
-                     // PlusAngle moves by the opposite sign to Gravity_Rot's growth. The two turn
-                     // lengths here must match the targets in Spin2 so the next turn's threshold
-                     // lines up.
-                     GlobalParam.PlusAngle -= 1.57f;
+                     // PlusAngle follows Gravity_Rot's growth. The two turn lengths here must
+                     // match the targets in Spin2 so the next turn's threshold lines up.
+                     GlobalParam.PlusAngle += 1.57f;
                  }
                  else
                  {
