@@ -38,9 +38,10 @@ namespace slime
 
         static IntPtr joystick;
 
-        /// <summary>Attaches the controller; SDL must be started, as a constructed Game has it.</summary>
+        /// <summary>Attaches the controller once; SDL must be started, as a constructed Game has it.</summary>
         public static void Attach()
         {
+            if (joystick != IntPtr.Zero) return;
             VirtualJoystickDesc desc = new VirtualJoystickDesc
             {
                 version = 1, type = TYPE_GAMECONTROLLER, naxes = AXIS_COUNT, nbuttons = BUTTON_COUNT,
