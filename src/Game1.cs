@@ -817,8 +817,8 @@ namespace slime
                         GlobalParam.Bar_Y = 64;
                     }
 
-                    Effect.ItemMesDraw();
                     spriteBatch.End();
+                    Effect.ItemMesDraw();
                     #endregion
 
                     #region |-x-|描画部分(HP & "TITLE" & MP)
