@@ -119,6 +119,36 @@ namespace slime.Tests
             }).ToArray()), 8000);
         }
 
+        /// <summary>
+        /// Plays a stage with the triggers alone: tilts so that gravity leans toward the unused
+        /// magnet, if any, then toward the magic circle, until the stage is cleared.
+        /// </summary>
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        [InlineData(2)]
+        [InlineData(3)]
+        [InlineData(4)]
+        [InlineData(5)]
+        public void EveryStageCanBeClearedByTilting(int stage)
+        {
+            Play(Steps(
+                g => OnStage(stage),
+                g =>
+                {
+                    g.DrawEvery = 4;
+                    Assert.Equal(0, GlobalParam.Red_Flag);
+                    Box2DX.Dynamics.Body magnet = FindBody(216) ?? FindBody(220);
+                    Vec2 toTarget = (magnet ?? GlobalParam.b2dMcircle).GetPosition() - GlobalParam.b2dSlime.GetPosition();
+                    // How gravity changes as Gravity_Rot grows.
+                    double turn = GlobalParam.Gravity_Rot;
+                    double lean = Math.Cos(turn) * toTarget.X + Math.Sin(turn) * toTarget.Y;
+                    g.RightTrigger = lean > 0 ? 1 : 0;
+                    g.LeftTrigger = lean < 0 ? 1 : 0;
+                    return GlobalParam.Clear_Flag;
+                }), 9000);
+        }
+
         [Fact]
         public void OnlyTheSixthStageIsTheLastAndEveryStageHasItsBodies()
         {
