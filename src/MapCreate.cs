@@ -146,8 +146,6 @@ namespace slime
 
             string[] map = Maps[GlobalParam.Stage_Type];
             GlobalParam.LastStage_Flag = GlobalParam.Stage_Type == Maps.Length - 1;
-            GlobalParam.Fan_Flag = false;
-            GlobalParam.gPos_EffectScroll = Vector2.Zero;
 
             // The anchor that fans, rocks, the bridge and the pendulum turn about.
             GlobalParam.b2dMap = CreateBody(0, 0, 0);

@@ -25,7 +25,7 @@ namespace slime
     {
         public SpriteBatch(GraphicsDevice graphicsDevice) : base(graphicsDevice) { }
 
-        public new void Begin()
+        public void Begin()
         {
             Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None, Matrix.Identity);
         }
