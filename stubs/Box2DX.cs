@@ -95,14 +95,12 @@ namespace Box2DX.Dynamics
     public class BodyDef
     {
         public Vec2 Position;
-        public float Angle;
         public bool FixedRotation;
     }
 
     public class JointEdge
     {
         public Joint Joint;
-        public Body Other;
         public JointEdge Next;
     }
 
@@ -188,8 +186,7 @@ namespace Box2DX.Dynamics
             JointEdge first = null;
             for (int i = Joints.Count - 1; i >= 0; i--)
             {
-                Joint j = Joints[i];
-                first = new JointEdge { Joint = j, Other = j.Body1 == this ? j.Body2 : j.Body1, Next = first };
+                first = new JointEdge { Joint = Joints[i], Next = first };
             }
             return first;
         }
@@ -281,16 +278,13 @@ namespace Box2DX.Dynamics
 
     public class ContactPoint
     {
-        public Shape Shape1, Shape2;
-        public Vec2 Position, Normal;
     }
 
     /// <summary>A touching pair after a step; Normal is the unit normal from Shape1 towards Shape2.</summary>
     public class ContactResult
     {
         public Shape Shape1, Shape2;
-        public Vec2 Position, Normal;
-        public float NormalImpulse;
+        public Vec2 Normal;
     }
 
     public class World
@@ -317,7 +311,7 @@ namespace Box2DX.Dynamics
 
         public Body CreateBody(BodyDef def)
         {
-            Body body = new Body { World = this, Id = ++bodyIds, Position = def.Position, Angle = def.Angle, FixedRotation = def.FixedRotation, Next = bodyList };
+            Body body = new Body { World = this, Id = ++bodyIds, Position = def.Position, FixedRotation = def.FixedRotation, Next = bodyList };
             if (bodyList != null) bodyList.Prev = body;
             bodyList = body;
             bodyCount++;
@@ -521,7 +515,7 @@ namespace Box2DX.Dynamics
 
             if (listener == null) return;
             foreach (Contact c in contacts)
-                listener.Result(new ContactResult { Shape1 = c.Shape1, Shape2 = c.Shape2, Position = c.Point, Normal = c.Normal, NormalImpulse = c.NormalImpulse });
+                listener.Result(new ContactResult { Shape1 = c.Shape1, Shape2 = c.Shape2, Normal = c.Normal });
         }
     }
 }
