@@ -22,6 +22,10 @@ namespace slime
         /// starts, G magic circle (goal), F fan, P pendulum pivot with its ghost, W wall,
         /// = bridge. The set body stands seven rows above the floor the slime lands on.
         /// </summary>
+        /// <summary>The solid 32-pixel tiles: tile, magnets, bumpers, spikes and items.</summary>
+        const string TileKinds = "#mMbBs123456";
+        static readonly int[] TileData = { 210, 216, 220, 242, 243, 299, 250, 251, 252, 253, 254, 255 };
+
         static readonly string[][] Maps =
         {
             new[]
@@ -175,12 +179,6 @@ namespace slime
                     Vec2 p = Cell(map, row, col);
                     switch (map[row][col])
                     {
-                        case '#': CreateBody(p.X, p.Y, 210, Box(16, 16, 0, 0xFFFF)); break;
-                        case 'm': CreateBody(p.X, p.Y, 216, Box(16, 16, 0, 0xFFFF)); break;
-                        case 'M': CreateBody(p.X, p.Y, 220, Box(16, 16, 0, 0xFFFF)); break;
-                        case 'b': CreateBody(p.X, p.Y, 242, Box(16, 16, 0, 0xFFFF)); break;
-                        case 'B': CreateBody(p.X, p.Y, 243, Box(16, 16, 0, 0xFFFF)); break;
-                        case 's': CreateBody(p.X, p.Y, 299, Box(16, 16, 0, 0xFFFF)); break;
                         case 'h': CreateBody(p.X, p.Y, 280, Box(16, 16, 0, 0)); break;
                         case 'G': GlobalParam.b2dMcircle = CreateBody(p.X, p.Y, 700, Box(32, 32, 0, 0)); break;
                         case 'W': GlobalParam.b2dWall = CreateBody(p.X, p.Y + 256, 468, Box(48, 272, 0, 0xFFFF)); break;
@@ -214,9 +212,10 @@ namespace slime
                             GlobalParam.b2dWorld.CreateJoint(pivot);
                             break;
                         default:
-                            if (map[row][col] >= '1' && map[row][col] <= '6')
+                            int tile = TileKinds.IndexOf(map[row][col]);
+                            if (tile >= 0)
                             {
-                                CreateBody(p.X, p.Y, 250 + map[row][col] - '1', Box(16, 16, 0, 0xFFFF));
+                                CreateBody(p.X, p.Y, TileData[tile], Box(16, 16, 0, 0xFFFF));
                             }
                             break;
                     }
