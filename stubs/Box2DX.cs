@@ -119,6 +119,9 @@ namespace Box2DX.Dynamics
 
         /// <summary>Static, or frozen by PutToSleep: nothing moves it this step.</summary>
         internal bool Frozen { get { return InvMass == 0 || Sleeping; } }
+        /// <summary>The inverse mass and inertia a solver sees: zero while the body is frozen.</summary>
+        internal float SolverInvMass { get { return Frozen ? 0 : InvMass; } }
+        internal float SolverInvInertia { get { return Frozen ? 0 : InvInertia; } }
 
         public Shape CreateShape(ShapeDef def)
         {
@@ -231,8 +234,8 @@ namespace Box2DX.Dynamics
         {
             r1 = LocalAnchor1.Rotate(Body1.Angle);
             r2 = LocalAnchor2.Rotate(Body2.Angle);
-            float m1 = Body1.Frozen ? 0 : Body1.InvMass, i1 = Body1.Frozen ? 0 : Body1.InvInertia;
-            float m2 = Body2.Frozen ? 0 : Body2.InvMass, i2 = Body2.Frozen ? 0 : Body2.InvInertia;
+            float m1 = Body1.SolverInvMass, i1 = Body1.SolverInvInertia;
+            float m2 = Body2.SolverInvMass, i2 = Body2.SolverInvInertia;
             float a = m1 + m2 + i1 * r1.Y * r1.Y + i2 * r2.Y * r2.Y;
             float b = -i1 * r1.X * r1.Y - i2 * r2.X * r2.Y;
             float d = m1 + m2 + i1 * r1.X * r1.X + i2 * r2.X * r2.X;
@@ -245,9 +248,8 @@ namespace Box2DX.Dynamics
         {
             foreach (var (body, r, sign) in new[] { (Body1, r1, -1f), (Body2, r2, 1f) })
             {
-                if (body.Frozen) continue;
-                Vec2 dv = sign * body.InvMass * impulse;
-                float dw = sign * body.InvInertia * Vec2.Cross(r, impulse);
+                Vec2 dv = sign * body.SolverInvMass * impulse;
+                float dw = sign * body.SolverInvInertia * Vec2.Cross(r, impulse);
                 if (toVelocity) { body.Velocity = body.Velocity + dv; body.AngularVelocity += dw; }
                 else { body.Position = body.Position + dv; body.Angle += dw; }
             }
@@ -401,11 +403,11 @@ namespace Box2DX.Dynamics
                 {
                     // A pair of moving bodies is taken once, from the newer of the two.
                     if (b == a || (!b.Frozen && b.Id > a.Id)) continue;
+                    Vec2 gap = b.Position - a.Position;
                     foreach (Shape sa in a.Shapes)
                         foreach (Shape sb in b.Shapes)
                         {
                             if (Filtered(sa, sb)) continue;
-                            Vec2 gap = b.Position - a.Position;
                             float reach = sa.BoundingRadius + sb.BoundingRadius;
                             if (gap.X * gap.X + gap.Y * gap.Y >= reach * reach) continue;
                             Contact contact = Collide(sb, sa);
@@ -414,12 +416,6 @@ namespace Box2DX.Dynamics
                 }
             }
             return contacts;
-        }
-
-        static void Masses(Body body, out float m, out float i)
-        {
-            m = body.Frozen ? 0 : body.InvMass;
-            i = body.Frozen ? 0 : body.InvInertia;
         }
 
         static Vec2 PointVelocity(Body body, Vec2 point)
@@ -431,9 +427,8 @@ namespace Box2DX.Dynamics
         {
             foreach (var (body, sign) in new[] { (c.Shape1.Body, -1f), (c.Shape2.Body, 1f) })
             {
-                Masses(body, out float m, out float i);
-                body.Velocity = body.Velocity + (sign * m) * impulse;
-                body.AngularVelocity += sign * i * Vec2.Cross(c.Point - body.Position, impulse);
+                body.Velocity = body.Velocity + (sign * body.SolverInvMass) * impulse;
+                body.AngularVelocity += sign * body.SolverInvInertia * Vec2.Cross(c.Point - body.Position, impulse);
             }
         }
 
@@ -442,9 +437,8 @@ namespace Box2DX.Dynamics
             float k = 0;
             foreach (Body body in new[] { c.Shape1.Body, c.Shape2.Body })
             {
-                Masses(body, out float m, out float i);
                 float rn = Vec2.Cross(c.Point - body.Position, dir);
-                k += m + i * rn * rn;
+                k += body.SolverInvMass + body.SolverInvInertia * rn * rn;
             }
             return k > 0 ? 1 / k : 0;
         }
@@ -504,8 +498,7 @@ namespace Box2DX.Dynamics
                 {
                     Contact now = Collide(c.Shape1, c.Shape2);
                     if (now == null || now.Depth <= Slop) continue;
-                    Masses(c.Shape1.Body, out float m1, out _);
-                    Masses(c.Shape2.Body, out float m2, out _);
+                    float m1 = c.Shape1.Body.SolverInvMass, m2 = c.Shape2.Body.SolverInvMass;
                     if (m1 + m2 == 0) continue;
                     Vec2 push = ((now.Depth - Slop) * 0.8f / (m1 + m2)) * now.Normal;
                     c.Shape1.Body.Position = c.Shape1.Body.Position - m1 * push;
