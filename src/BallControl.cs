@@ -477,12 +477,11 @@ namespace slime
         /// </summary>
         public static void PadInput()
         {
-            int seed = 1;
             Random rnd;
 
-            // seed is reset to 1 on every call, so this generator always starts from the same
-            // seed.
-            rnd = new Random(seed++);
+            // A new generator with its own seed on every call, as BallJump makes, so the rolls
+            // differ from call to call.
+            rnd = new Random();
 
             // No input is taken while any of the blackout, clear, red or wait states is active.
             if (GlobalParam.Black_Flag == 0 && !GlobalParam.Clear_Flag && GlobalParam.Red_Flag == 0 && GlobalParam.GameWaitFlag == 0)
@@ -725,7 +724,8 @@ namespace slime
                         switch (GlobalParam.Desk_Count++)
                         {
                             case 1:
-                                GlobalParam.Mp_X -= 40;
+                                // MP spent since the press may leave less than 40; MP stops at 0.
+                                GlobalParam.Mp_X = System.Math.Max(GlobalParam.Mp_X - 40, 0);
                                 GlobalParam.TotalUse_MP += 40;
                                 break;
                             case 4:
@@ -758,7 +758,7 @@ namespace slime
                                         GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DeskGetVelocity.X, DeskGetVelocity.Y));
                                     }
                                 }
-                                else if (GlobalParam.Gravity_Rot_Type == 0 || GlobalParam.Gravity_Rot_Type == 2)
+                                else if (GlobalParam.Gravity_Rot_Type == 4 || GlobalParam.Gravity_Rot_Type == 2)
                                 {
                                     DeskGetVelocity.Y = System.Math.Abs(DeskGetVelocity.Y);
 
@@ -789,7 +789,7 @@ namespace slime
                     // the dash ends.
                     if (GlobalParam.OperationType == 1 && !Flag)
                     {
-                        // The sign of Plus_Velocity gives the dash direction. For bands 0 and 3 it
+                        // The sign of Plus_Velocity gives the dash direction. For bands 4 and 3 it
                         // is flipped after the launch velocity is set, so the later schedule steps
                         // use the sign that matches the screen direction in those bands.
                         GlobalParam.Plus_Velocity = -PLUSVELOCITY;
@@ -801,12 +801,11 @@ namespace slime
                         GlobalParam.OperationType = 3;
                         GlobalParam.pSound_Quick.Play();
 
-                        // Each band sets only the component across gravity and keeps the component
-                        // along gravity. A Gravity_Rot_Type with no case here gives no launch
-                        // velocity, but the dash schedule still runs.
+                        // Each of BallJump's bands 1 to 4 sets only the component across gravity and
+                        // keeps the component along gravity.
                         switch (GlobalParam.Gravity_Rot_Type)
                         {
-                            case 0:
+                            case 4:
                                 GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DeskGetVelocity.X, GlobalParam.Plus_Velocity));
                                 GlobalParam.Plus_Velocity = PLUSVELOCITY;
                                 break;
@@ -832,7 +831,7 @@ namespace slime
                         GlobalParam.pSound_Quick.Play();
                         switch (GlobalParam.Gravity_Rot_Type)
                         {
-                            case 0:
+                            case 4:
                                 GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DeskGetVelocity.X, GlobalParam.Plus_Velocity));
                                 GlobalParam.Plus_Velocity = -PLUSVELOCITY;
                                 break;

@@ -48,11 +48,9 @@ namespace slime
                         }
                         else if (ct == Game1.numContactList - 1)
                         {
-                            // This returns 0 when the last entry fails to match, even if an
-                            // earlier entry matched, so a pair is reported only when it is the
-                            // last contact in the buffer. With an empty buffer the loop never runs
-                            // and the result is 0.
-                            return 0;
+                            // A last entry that fails to match keeps an earlier entry's match.
+                            // With an empty buffer the loop never runs and the result is 0.
+                            return flag;
                         }
                     }
                     break;

@@ -104,9 +104,10 @@ namespace slime
 
                 Effect.GameoverInit();
                 GlobalParam.Red_Flag = 1;
-                // Life_X is nudged above zero so this block runs once per defeat; without it, the
-                // sound and the joint would repeat every frame.
-                GlobalParam.Life_X++;
+                // Life_X is set just above zero, however far below zero it fell, so this block
+                // runs once per defeat; without it, the sound and the joint would repeat every
+                // frame.
+                GlobalParam.Life_X = 1;
             }
             // The choice reads input only while Red_Flag is still 1; pressing A moves it to 2 so
             // the choice locks, and Case1's Red_Flag == 3 branch acts on it.
@@ -681,12 +682,13 @@ namespace slime
 
             // A drop-out is a contact where the first body's user data ends in 99 and the second
             // body's user data divided by 100 is 1. The order matters: the same pair with the
-            // shapes swapped does not match, and nothing here stops it firing again on later
-            // frames while the contact persists.
+            // shapes swapped does not match. It counts only while no game over is under way, so
+            // a contact that persists does not fire it again on later frames.
             for (int i = 0; i < Game1.numContactList; ++i)
             {
                 if ((int)Game1.ContactList[i].Shape1.GetBody().GetUserData() % 100 == 99
-                && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() / 100 == 1)
+                && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() / 100 == 1
+                && GlobalParam.Red_Flag == 0)
                 {
                     //プレイヤーが脱落した瞬間の動作
 

@@ -44,10 +44,10 @@ namespace slime //全ギミック統合
                     // later contact after that digit has moved past 1.
                     if (((int)Game1.ContactList[i].Shape1.GetBody().GetUserData() % 10000) / 1000 != 1)
                     {
-                        if ((int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / 100 == 1)
+                        if ((int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / 100 == 1 && Game1.ContactList[i].Shape1.GetBody().GetJointList() != null)
                         {
-                            // Destroys only the first joint in the rock's list; a rock with no
-                            // joint would pass null here.
+                            // Destroys only the first joint in the rock's list; a rock that has
+                            // already dropped has none left and is passed over.
                             GlobalParam.b2dWorld.DestroyJoint(Game1.ContactList[i].Shape1.GetBody().GetJointList().Joint);
 
                             //効果音(落下)

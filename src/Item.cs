@@ -64,6 +64,9 @@ namespace slime
                 // The flare is placed at Shape1's body whichever side of the contact the pickup is
                 // on.
                 Vec2 ItemPos = Game1.ContactList[i].Shape1.GetBody().GetPosition();
+                // The item is whichever body of the pair is not the player's. Its tag is cleared
+                // when it is taken, so a second contact with it in this list matches nothing.
+                Box2DX.Dynamics.Body ItemBody = (int)Game1.ContactList[i].Shape1.GetBody().GetUserData() % 1000 / ITEM_MAX == 1 ? Game1.ContactList[i].Shape2.GetBody() : Game1.ContactList[i].Shape1.GetBody();
 
                 // A body matches the pickup range when its user data mod 1000 lies in 100..199.
                 // The other body's user data mod 1000 picks the kind: 250 to 255. Both orders of
@@ -82,7 +85,8 @@ namespace slime
                         Effect.FlareOn(ItemPos);
 
                     //衝突したボディを物理エンジンから消す
-                    GlobalParam.b2dWorld.DestroyBody(Game1.ContactList[i].Shape1.GetBody());
+                    GlobalParam.b2dWorld.DestroyBody(ItemBody);
+                    ItemBody.SetUserData(0);
                 }
                 else if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / ITEM_MAX == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 251) ||
                     (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 251) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / ITEM_MAX == 1))
@@ -96,7 +100,8 @@ namespace slime
                         Effect.FlareOn(ItemPos);
 
                     //衝突したボディを物理エンジンから消す
-                    GlobalParam.b2dWorld.DestroyBody(Game1.ContactList[i].Shape1.GetBody());
+                    GlobalParam.b2dWorld.DestroyBody(ItemBody);
+                    ItemBody.SetUserData(0);
                 }
                 else if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / ITEM_MAX == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 252) ||
                     (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 252) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / ITEM_MAX == 1))
@@ -110,7 +115,8 @@ namespace slime
                         Effect.FlareOn(ItemPos);
 
                     //衝突したボディを物理エンジンから消す
-                    GlobalParam.b2dWorld.DestroyBody(Game1.ContactList[i].Shape1.GetBody());
+                    GlobalParam.b2dWorld.DestroyBody(ItemBody);
+                    ItemBody.SetUserData(0);
                 }
                 else if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / ITEM_MAX == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 253) ||
                     (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 253) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / ITEM_MAX == 1))
@@ -124,7 +130,8 @@ namespace slime
                         Effect.FlareOn(ItemPos);
 
                     //衝突したボディを物理エンジンから消す
-                    GlobalParam.b2dWorld.DestroyBody(Game1.ContactList[i].Shape1.GetBody());
+                    GlobalParam.b2dWorld.DestroyBody(ItemBody);
+                    ItemBody.SetUserData(0);
                 }
                 else if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / ITEM_MAX == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 254) ||
                     (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 254) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / ITEM_MAX == 1))
@@ -138,7 +145,8 @@ namespace slime
                         Effect.FlareOn(ItemPos);
 
                     //衝突したボディを物理エンジンから消す
-                    GlobalParam.b2dWorld.DestroyBody(Game1.ContactList[i].Shape1.GetBody());
+                    GlobalParam.b2dWorld.DestroyBody(ItemBody);
+                    ItemBody.SetUserData(0);
                 }
                 else if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / ITEM_MAX == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 255) ||
                     (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 255) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / ITEM_MAX == 1))
@@ -154,7 +162,8 @@ namespace slime
                         Effect.FlareOn(ItemPos);
 
                     //衝突したボディを物理エンジンから消す
-                    GlobalParam.b2dWorld.DestroyBody(Game1.ContactList[i].Shape1.GetBody());
+                    GlobalParam.b2dWorld.DestroyBody(ItemBody);
+                    ItemBody.SetUserData(0);
                 }
             }
         }
@@ -446,12 +455,12 @@ namespace slime
                             break;
 
                         case 4:
-                            GlobalParam.Jump_Power = 250;
+                            GlobalParam.Jump_Power = 270;
                             ITEMADD[i].active = false;
                             break;
 
                         case 5:
-                            GlobalParam.Jump_Power = 250;
+                            GlobalParam.Jump_Power = 270;
                             ITEMADD[i].active = false;
                             break;
 

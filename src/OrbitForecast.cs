@@ -121,11 +121,10 @@ namespace slime
                     //進行方向に合わせて回転
                     float angle;
                     // Rotates the dot to face the slime's velocity. Each gravity orientation swaps
-                    // or negates the arguments to Atan2. For a value outside 0 to 3 the rotation
-                    // stays at zero.
+                    // or negates the arguments to Atan2, for BallJump's bands 1 to 4.
                     switch (GlobalParam.Gravity_Rot_Type)
                     {
-                        case 0:
+                        case 4:
                             angle = Convert.ToSingle(System.Math.Atan2(Body_Slime_orbit.GetLinearVelocity().X, Body_Slime_orbit.GetLinearVelocity().Y));
                             Rotation_mat = Matrix.CreateRotationZ(angle);
                             break;

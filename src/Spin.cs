@@ -74,10 +74,9 @@ namespace slime
               ((int)Game1.ContactList[LH].Shape1.GetBody().GetUserData() % TYPE_CHANGE) == 23) &&
              1 == ((int)Game1.ContactList[LH].Shape2.GetBody().GetUserData() / TYPE_CHANGE))
              {
-                 // When one contact matches, every contact's first body is relabelled, not just
-                 // the matching one. If several contacts match, the same bodies are relabelled
-                 // again each time.
-                 for (int i = 0; i < Game1.numContactList; i++)
+                 // Only the matching contact's first body, the magnet, is relabelled, once for
+                 // each match.
+                 int i = LH;
                  {
                      get_data = (int)Game1.ContactList[i].Shape1.GetBody().GetUserData();
                      // Shifting left by 6 and then arithmetically right by 6 drops the top 6 bits

@@ -53,18 +53,24 @@ namespace slime.Tests
         [Fact]
         public void GameOverRetriesTheStageOrGivesUpToTheTitle()
         {
-            // Into the spike pit, with its crumbling rocks already fallen.
-            Func<ScriptedGame, bool> dropOnSpikes = g =>
+            // Onto the spikes of the pit, with its crumbling rocks already fallen, to stay there.
+            Func<ScriptedGame, bool> restOnSpikes = g =>
             {
                 for (var rock = FindBody(244); rock != null; rock = FindBody(244)) GlobalParam.b2dWorld.DestroyBody(rock);
-                PutSlime(688, 120);
-                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(0, -200));
+                PutSlime(688, 55);
                 return true;
             };
             Play(Steps(
                 g => OnStage(2),
-                dropOnSpikes,
+                restOnSpikes,
                 g => GlobalParam.Red_Flag == 1,
+                // The contact goes on, but the game over is set up once: one wait joint.
+                g =>
+                {
+                    if (g.Frame < 6) return false;
+                    Assert.Null(GlobalParam.b2dSlime.GetJointList().Next);
+                    return true;
+                },
                 g => { GlobalParam.Score = 500; g.DrawEvery = 5; return GlobalParam.Continue_Flag == 1; },
                 g => { g.Stick = new Vector2(-1, 0); g.Held = Buttons.A; return GlobalParam.Red_Flag != 1; },
                 g => { g.Stick = Vector2.Zero; g.Held = 0; return GlobalParam.GameWaitFlag == 1; },
@@ -80,8 +86,8 @@ namespace slime.Tests
                 g => GlobalParam.GameWaitFlag == 0,
                 g =>
                 {
-                    // Life run down is a game over too.
-                    GlobalParam.Life_X = 0.5f;
+                    // Life run down is a game over too, however far below zero it goes.
+                    GlobalParam.Life_X = -5;
                     return true;
                 },
                 g => { Assert.Equal(1, GlobalParam.Red_Flag); Assert.True(GlobalParam.Life_X > 0); return GlobalParam.Continue_Flag == 1; },

@@ -1,5 +1,6 @@
 using Box2DX.Common;
 using Box2DX.Dynamics;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 using static slime.Tests.ScriptedGame;
 
@@ -19,6 +20,7 @@ namespace slime.Tests
         public void MagnetTurnsTheStageAQuarterAndIsUsedUp()
         {
             Body magnet = null;
+            float slimeY = 0;
             Play(Steps(
                 g => OnStage(2),
                 g => { magnet = FindBody(216); Touch(magnet, -1, 0); return true; },
@@ -32,12 +34,33 @@ namespace slime.Tests
                     Assert.Equal(1216, (int)magnet.GetUserData() % 10000);
                     // Gravity now pulls toward the old right wall.
                     Assert.True(GlobalParam.b2dWorld.Gravity.X > 190);
+                    // Only the magnet is marked; the floor tile the slime touched keeps its tag.
+                    int marked = 0;
+                    for (Body b = GlobalParam.b2dWorld.GetBodyList(); b != null; b = b.GetNext())
+                        if ((int)b.GetUserData() % 10000 / 1000 != 0) marked++;
+                    Assert.Equal(1, marked);
                     return g.Frame > 200;
                 },
                 g =>
                 {
                     Assert.Equal(0, GlobalParam.SpinFlag);
                     Assert.Equal(4, GlobalParam.Gravity_Rot_Type);
+                    g.Held = Buttons.RightShoulder;
+                    return true;
+                },
+                g =>
+                {
+                    // In this band a dash to the right is along world Y.
+                    Assert.InRange(GlobalParam.b2dSlime.GetLinearVelocity().Y, 990, 1000);
+                    slimeY = GlobalParam.b2dSlime.GetPosition().Y;
+                    return true;
+                },
+                g =>
+                {
+                    // The view follows the slime across the turned stage.
+                    Assert.Equal(GlobalParam.ScrollPoint.X, GlobalParam.gPos_Center.X);
+                    Assert.Equal(640 - slimeY, GlobalParam.gPos_Center.Y, 1);
+                    g.Held = 0;
                     return true;
                 }), 2000);
         }
