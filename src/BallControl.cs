@@ -801,8 +801,8 @@ namespace slime
                         GlobalParam.OperationType = 3;
                         GlobalParam.pSound_Quick.Play();
 
-                        // Each of BallJump's bands 1 to 4 sets only the component across gravity and
-                        // keeps the component along gravity.
+                        // Each of BallJump's bands 1 to 4 sets only the component across gravity
+                        // and keeps the component along gravity.
                         switch (GlobalParam.Gravity_Rot_Type)
                         {
                             case 4:

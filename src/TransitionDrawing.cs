@@ -284,7 +284,8 @@ namespace slime
                   else if (GlobalParam.Gravity_Rot_Type == 2 || GlobalParam.Gravity_Rot_Type == 4)
                   {
                       GlobalParam.gPos_EffectScroll.X = 0;
-                      // Here the centre follows the slime's Y inside the band and holds ScrollPoint's X.
+                      // Here the centre follows the slime's Y inside the band and holds
+                      // ScrollPoint's X.
                       if (GlobalParam.b2dSlime.GetPosition().Y >= GlobalParam.ScrollPoint.Y && GlobalParam.b2dSlime.GetPosition().Y <= GlobalParam.ScrollLimit.Y)
                       {
                           GlobalParam.gPos_Center = new Vector2(GlobalParam.ScrollPoint.X, Game1.graphics.PreferredBackBufferHeight - GlobalParam.b2dSlime.GetPosition().Y);
