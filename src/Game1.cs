@@ -100,7 +100,7 @@ namespace slime
             GlobalParam.pTexture_Title_String   = Content.Load<Texture2D>("picture/Title");
             GlobalParam.pTexture_WhiteOut       = Content.Load<Texture2D>("picture/white_out");
             GlobalParam.pTexture_BlackOut       = Content.Load<Texture2D>("picture/blackout");
-            GlobalParam.pTexture_Botton         = Content.Load<Texture2D>("picture/botton");
+            GlobalParam.pTexture_Button         = Content.Load<Texture2D>("picture/botton");
             GlobalParam.pTexture_Shadow         = Content.Load<Texture2D>("picture/shadow");
             GlobalParam.pTexture_V_Effect       = Content.Load<Texture2D>("picture/Go");
             GlobalParam.pTexture_Continue       = Content.Load<Texture2D>("picture/continue");
@@ -178,7 +178,7 @@ namespace slime
             {
 
                 case 0:
-                    if (GlobalParam.Botton_Flag == 0)//ボタン押してない時
+                    if (GlobalParam.Button_Flag == 0)//ボタン押してない時
                     {
                         GlobalParam.TitleFree_Count++;
                         // The idle timer counts only while no button has been taken. At XNA's
@@ -194,9 +194,9 @@ namespace slime
                             GlobalParam.pTexture_Video = GlobalParam.Vplayer_Demo.GetTexture();
                             GlobalParam.GameMode = 3;
                         }
-                    }// if (GlobalParam.Botton_Flag == 0)
+                    }// if (GlobalParam.Button_Flag == 0)
 
-                    if (GlobalParam.Botton_Flag != 0)
+                    if (GlobalParam.Button_Flag != 0)
                     {
                         GlobalParam.Title_Count++;
                         // Title_Count cycles 0..24. Draw in mode 0 picks one of five
@@ -213,63 +213,63 @@ namespace slime
                     {
                         // The start button is taken only once. Holding Start over later frames
                         // does not restart the sound or pick the pad again.
-                        if (GlobalParam.Botton_Flag == 0)
+                        if (GlobalParam.Button_Flag == 0)
                         {
                             // The pad that pressed Start becomes padNumber. Play and the demo read
                             // only that pad from then on.
                             getGamepadState();
-                            GlobalParam.Botton_Flag = 1;
+                            GlobalParam.Button_Flag = 1;
                             GlobalParam.pSound_GameStart.Play();
                         }//if (BTitle_Flag==0)
                     }//if keyDown
 
-                    if (GlobalParam.Botton_Flag == 1)//拡大縮小
+                    if (GlobalParam.Button_Flag == 1)//拡大縮小
                     {
-                        if (GlobalParam.BottonAlpha_Flag == 0)
+                        if (GlobalParam.ButtonAlpha_Flag == 0)
                         {
                             // The step is a little over 48, so alpha runs 255, 207, 159, 111, 63,
                             // 15. At 15 it is below 50 and the direction flips. Going up it runs
                             // 63 ... 255, and 255 is above 250, so it flips again. It stays
                             // between 15 and 255, which keeps the byte cast below valid.
-                            GlobalParam.BottonAlpha -= 48.000004f;
-                            if (GlobalParam.BottonAlpha < 50)
+                            GlobalParam.ButtonAlpha -= 48.000004f;
+                            if (GlobalParam.ButtonAlpha < 50)
                             {
-                                GlobalParam.BottonAlpha_Flag = 1;
-                                GlobalParam.Botton_Count++;
+                                GlobalParam.ButtonAlpha_Flag = 1;
+                                GlobalParam.Button_Count++;
                             }
                         }
-                        else if (GlobalParam.BottonAlpha_Flag == 1)
+                        else if (GlobalParam.ButtonAlpha_Flag == 1)
                         {
-                            GlobalParam.BottonAlpha += 48.000004f;
-                            if (GlobalParam.BottonAlpha > 250)
+                            GlobalParam.ButtonAlpha += 48.000004f;
+                            if (GlobalParam.ButtonAlpha > 250)
                             {
-                                GlobalParam.BottonAlpha_Flag = 0;
-                                GlobalParam.Botton_Count++;
+                                GlobalParam.ButtonAlpha_Flag = 0;
+                                GlobalParam.Button_Count++;
                             }
                         }
 
-                        // Each flip adds one to Botton_Count. More than 15 means 16 half-fades, or
+                        // Each flip adds one to Button_Count. More than 15 means 16 half-fades, or
                         // 8 full pulses, before the fast blink phase.
-                        if (GlobalParam.Botton_Count > 15)
+                        if (GlobalParam.Button_Count > 15)
                         {
-                            GlobalParam.Botton_Flag = 2;
+                            GlobalParam.Button_Flag = 2;
                         }
                     }
-                    else if (GlobalParam.Botton_Flag == 2)//たたみかけるように点滅
+                    else if (GlobalParam.Button_Flag == 2)//たたみかけるように点滅
                     {
-                        // Botton_Count is not reset on entering phase 2. It goes on from 16, so
+                        // Button_Count is not reset on entering phase 2. It goes on from 16, so
                         // play starts after about 45 more frames, when it passes 60.
-                        GlobalParam.Botton_Count++;
+                        GlobalParam.Button_Count++;
 
-                        if (GlobalParam.Botton_Count > 60)
+                        if (GlobalParam.Button_Count > 60)
                         {
                             // Every title button variable is reset here before switching to play.
                             // If one is left set, the next visit to the title skips the wait or
                             // starts mid-blink.
-                            GlobalParam.Botton_Flag = 0;
-                            GlobalParam.BottonAlpha_Flag = 0;
-                            GlobalParam.BottonAlpha = 255;
-                            GlobalParam.Botton_Count = 0;
+                            GlobalParam.Button_Flag = 0;
+                            GlobalParam.ButtonAlpha_Flag = 0;
+                            GlobalParam.ButtonAlpha = 255;
+                            GlobalParam.Button_Count = 0;
                             GlobalParam.GameMode = 1;
                             GlobalParam.TitleFree_Count = 0;
                         }
@@ -277,7 +277,7 @@ namespace slime
 
                     // The alpha is applied every title frame, even when no fade is running, so the
                     // button keeps the last value written here.
-                    GlobalParam.BottonColor.A = (byte)GlobalParam.BottonAlpha;
+                    GlobalParam.ButtonColor.A = (byte)GlobalParam.ButtonAlpha;
 
                     GlobalParam.Title_WAitCount++;
 
@@ -544,7 +544,7 @@ namespace slime
                     // On the score and ending screens the alpha floats are copied into the colour
                     // bytes every frame. The floats must stay between 0 and 255 for the byte
                     // casts.
-                    GlobalParam.BottonColor.A = (byte)GlobalParam.BottonAlpha;
+                    GlobalParam.ButtonColor.A = (byte)GlobalParam.ButtonAlpha;
                     GlobalParam.ScoreColor.A = (byte)GlobalParam.ScoreAlpha;
                     GlobalParam.WhiteOutColor.A = (byte)GlobalParam.WhiteAlpha;
                     GlobalParam.EndStringColor1.A = (byte)GlobalParam.EndStringAlpha_1;
@@ -560,7 +560,7 @@ namespace slime
                     // pad. Both paths reset the title skit to its start positions and timers.
                     if (GlobalParam.Vplayer_Demo.State == MediaState.Stopped)
                     {
-                        GlobalParam.Botton_Count = 0;
+                        GlobalParam.Button_Count = 0;
                         GlobalParam.GameMode = 0;
                         GlobalParam.gPos_TitleSlime = new Vector2(-50, 514);
                         GlobalParam.gPos_TitleRock = new Vector2(880, 490);
@@ -571,7 +571,7 @@ namespace slime
                     }
                     if (GlobalParam.padState[GlobalParam.padNumber].IsButtonDown(Buttons.A))
                     {
-                        GlobalParam.Botton_Count = 0;
+                        GlobalParam.Button_Count = 0;
                         GlobalParam.GameMode = 0;
                         GlobalParam.Vplayer_Demo.Stop();
                         GlobalParam.gPos_TitleSlime = new Vector2(-50, 514);
@@ -583,18 +583,18 @@ namespace slime
                     }
                     // The prompt blinks: shown for frames 0..89, hidden for 90..119. At exactly
                     // 120 neither branch writes, so it stays hidden. It then resets at 121.
-                    GlobalParam.Botton_Count++;
-                    if (GlobalParam.Botton_Count < 90)
+                    GlobalParam.Button_Count++;
+                    if (GlobalParam.Button_Count < 90)
                     {
-                        GlobalParam.BottonColor.A = 255;
+                        GlobalParam.ButtonColor.A = 255;
                     }
-                    else if (GlobalParam.Botton_Count < 120)
+                    else if (GlobalParam.Button_Count < 120)
                     {
-                        GlobalParam.BottonColor.A = 0;
+                        GlobalParam.ButtonColor.A = 0;
                     }
-                    else if (GlobalParam.Botton_Count > 120)
+                    else if (GlobalParam.Button_Count > 120)
                     {
-                        GlobalParam.Botton_Count = 0;
+                        GlobalParam.Button_Count = 0;
                     }
                     break;
 
@@ -613,7 +613,7 @@ namespace slime
 
             //↓Stage&Help選択メニュー要素
 
-            Rectangle r_Botton = new Rectangle(0, 64, 512, 64);
+            Rectangle r_Button = new Rectangle(0, 64, 512, 64);
             // These source rectangles are built before the switch. Mode 2 replaces some of them;
             // the others keep these defaults.
             Rectangle r_Help1_1 = new Rectangle(128 * GlobalParam.HelpChange_X, 0, 128, 64);
@@ -626,7 +626,7 @@ namespace slime
                 #region タイトル
                 case 0:
                     Rectangle r_Title2 = new Rectangle(0, 0, 0, 0);
-                    Rectangle r_Botton2 = new Rectangle(0, 0, 512, 64);
+                    Rectangle r_Button2 = new Rectangle(0, 0, 512, 64);
 
                     // Title_Count from Update picks one of five vertical strips of the title
                     // texture. Each branch covers 5 values of 0..24.
@@ -658,7 +658,7 @@ namespace slime
                     spriteBatch.Draw(GlobalParam.pTexture_Title_String, new Vector2(140, 100), r_Title2, Color.White);
                     // The button is placed 200 pixels above the title-safe bottom so it stays
                     // visible on TVs that overscan.
-                    spriteBatch.Draw(GlobalParam.pTexture_Botton, new Vector2(150, view.TitleSafeArea.Bottom - 200), r_Botton2, GlobalParam.BottonColor);
+                    spriteBatch.Draw(GlobalParam.pTexture_Button, new Vector2(150, view.TitleSafeArea.Bottom - 200), r_Button2, GlobalParam.ButtonColor);
 
                     string scoresample;
 
@@ -880,7 +880,7 @@ namespace slime
                         // Next_Flag 0 is the score tally.
                         if (GlobalParam.Next_Flag == 1)
                         {
-                            spriteBatch.Draw(GlobalParam.pTexture_Botton, new Vector2(250, 250), r_Botton, GlobalParam.BottonColor);
+                            spriteBatch.Draw(GlobalParam.pTexture_Button, new Vector2(250, 250), r_Button, GlobalParam.ButtonColor);
 
                             GlobalParam.gPos_Help1.X = 382; GlobalParam.gPos_Help1.Y = 320;
                             GlobalParam.gPos_Help2.X = 332; GlobalParam.gPos_Help2.Y = 390;
@@ -1086,7 +1086,7 @@ namespace slime
                         spriteBatch.Draw(GlobalParam.pTexture_Video, new Vector2(40, 60), Color.White);
                         
                     }
-                    spriteBatch.Draw(GlobalParam.pTexture_Botton, new Vector2(150, 540), r_Botton, GlobalParam.BottonColor);
+                    spriteBatch.Draw(GlobalParam.pTexture_Button, new Vector2(150, 540), r_Button, GlobalParam.ButtonColor);
                     spriteBatch.End();
                     break;
 

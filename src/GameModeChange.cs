@@ -345,48 +345,48 @@ namespace slime
 
                 //文字点滅
                 if (GlobalParam.padState[GlobalParam.padNumber].Buttons.A == ButtonState.Pressed
-                    && GlobalParam.Botton_Flag == 0)
+                    && GlobalParam.Button_Flag == 0)
                 {
 
                     GlobalParam.pSound_SelectContinue.Play();
 
-                    GlobalParam.Botton_Flag = 1;
+                    GlobalParam.Button_Flag = 1;
                 }
-                if (GlobalParam.Botton_Flag == 1)
+                if (GlobalParam.Button_Flag == 1)
                 {
-                    if (GlobalParam.BottonAlpha_Flag == 0)
+                    if (GlobalParam.ButtonAlpha_Flag == 0)
                     {
-                        GlobalParam.BottonAlpha -= 48.000004f;
-                        if (GlobalParam.BottonAlpha < 20f)
+                        GlobalParam.ButtonAlpha -= 48.000004f;
+                        if (GlobalParam.ButtonAlpha < 20f)
                         {
-                            GlobalParam.BottonAlpha_Flag = 1;
-                            GlobalParam.Botton_Count++;
+                            GlobalParam.ButtonAlpha_Flag = 1;
+                            GlobalParam.Button_Count++;
                         }
                     }
-                    else if (GlobalParam.BottonAlpha_Flag == 1)
+                    else if (GlobalParam.ButtonAlpha_Flag == 1)
                     {
-                        GlobalParam.BottonAlpha += 48.000004f;
-                        if (GlobalParam.BottonAlpha > 250)
+                        GlobalParam.ButtonAlpha += 48.000004f;
+                        if (GlobalParam.ButtonAlpha > 250)
                         {
-                            GlobalParam.BottonAlpha_Flag = 0;
-                            GlobalParam.Botton_Count++;
+                            GlobalParam.ButtonAlpha_Flag = 0;
+                            GlobalParam.Button_Count++;
                         }
                     }
                     // Each half blink counts once; more than 15 of them (about eight full blinks)
                     // ends the blinking.
-                    if (GlobalParam.Botton_Count > 15)
+                    if (GlobalParam.Button_Count > 15)
                     {
-                        GlobalParam.Botton_Flag = 2;
+                        GlobalParam.Button_Flag = 2;
                     }
                 }
-                else if (GlobalParam.Botton_Flag == 2)
+                else if (GlobalParam.Button_Flag == 2)
                 {
-                    // Botton_Count continues from where the blink left it, so the wait before
+                    // Button_Count continues from where the blink left it, so the wait before
                     // moving on is the frames needed to pass 60.
-                    GlobalParam.Botton_Count++;
+                    GlobalParam.Button_Count++;
                     // Not the last stage: reset per-stage values and load the next Stage_Type,
                     // keeping the running Score.
-                    if (GlobalParam.Botton_Count > 60 && GlobalParam.LastStage_Flag == false)
+                    if (GlobalParam.Button_Count > 60 && GlobalParam.LastStage_Flag == false)
                     {
 
                         //次の処理
@@ -394,10 +394,10 @@ namespace slime
                         GlobalParam.PlusAngle = 0f;
                         GlobalParam.SetDataFlag = false;
                         GlobalParam.CharGraph = 1;
-                        GlobalParam.Botton_Flag = 0;
-                        GlobalParam.BottonAlpha_Flag = 0;
-                        GlobalParam.BottonAlpha = 255;
-                        GlobalParam.Botton_Count = 0;
+                        GlobalParam.Button_Flag = 0;
+                        GlobalParam.ButtonAlpha_Flag = 0;
+                        GlobalParam.ButtonAlpha = 255;
+                        GlobalParam.Button_Count = 0;
                         GlobalParam.GameMode = 1;//ゲームモードを変更
                         // Stage_Type is raised before InitWorld below so the world is built for
                         // the new stage.
@@ -418,7 +418,7 @@ namespace slime
                         Effect.EffectInit();
                         MapCreate.InitWorld();
                     }
-                    else if (GlobalParam.Botton_Count > 60 && GlobalParam.LastStage_Flag == true)
+                    else if (GlobalParam.Button_Count > 60 && GlobalParam.LastStage_Flag == true)
                     {
                         GlobalParam.End_flag = true;
                         GlobalParam.Move_Window_Count = 0;
@@ -457,10 +457,10 @@ namespace slime
                     GlobalParam.Stage_Type = 0;
                     GlobalParam.SetDataFlag = false;
                     GlobalParam.CharGraph = 1;
-                    GlobalParam.Botton_Flag = 0;
-                    GlobalParam.BottonAlpha_Flag = 0;
-                    GlobalParam.BottonAlpha = 255;
-                    GlobalParam.Botton_Count = 0;
+                    GlobalParam.Button_Flag = 0;
+                    GlobalParam.ButtonAlpha_Flag = 0;
+                    GlobalParam.ButtonAlpha = 255;
+                    GlobalParam.Button_Count = 0;
                     GlobalParam.GameWaitTime = 3.9f;
                     GlobalParam.GameWaitFlag = 1;
                     GlobalParam.Gravity_Rot = 0f;

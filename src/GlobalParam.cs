@@ -93,7 +93,7 @@ namespace slime
         public static Texture2D pTexture_Title_String;
         public static Texture2D pTexture_WhiteOut;
         public static Texture2D pTexture_BlackOut;
-        public static Texture2D pTexture_Botton;
+        public static Texture2D pTexture_Button;
         public static Texture2D pTexture_Shadow;
         public static Texture2D pTexture_Continue;
         public static Texture2D pTexture_EndRollBack_1;
@@ -209,15 +209,15 @@ namespace slime
         public static int Continue_Flag = 0;
         public static int Trace_Count = 0;
         public static int Rand_Count=0;
-        public static float BottonAlpha = 255;
-        public static int Botton_Flag = 0;
-        public static int BottonAlpha_Flag = 0;
-        public static int Botton_Count = 0;
+        public static float ButtonAlpha = 255;
+        public static int Button_Flag = 0;
+        public static int ButtonAlpha_Flag = 0;
+        public static int Button_Count = 0;
         /// <summary>
         /// Colors are given as red, green, blue, alpha. An alpha of 0 starts fully transparent, so
         /// the fade fields raise it over time.
         /// </summary>
-        public static Color BottonColor = new Color(255, 255, 255, 255);
+        public static Color ButtonColor = new Color(255, 255, 255, 255);
         public static float Bar_Alpha = 255;
         public static int BarAlpha_Flag = 0;
         /// <summary>

@@ -23,7 +23,7 @@ namespace slime.Tests
             {
                 g => GlobalParam.GameMode == 2,
                 g => { g.DrawEvery = 5; return GlobalParam.Next_Flag == 1; },
-                g => { checkScore(GlobalParam.Score); g.Held = Buttons.A; return GlobalParam.Botton_Flag == 1; },
+                g => { checkScore(GlobalParam.Score); g.Held = Buttons.A; return GlobalParam.Button_Flag == 1; },
                 g => { g.Held = 0; return true; },
             };
         }

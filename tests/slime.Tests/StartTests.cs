@@ -13,7 +13,7 @@ namespace slime.Tests
             float setBodyY = 0, lastVy = 0;
             int bounces = 0;
             Play(Steps(
-                g => { g.Held = Buttons.Start; return GlobalParam.Botton_Flag == 1; },
+                g => { g.Held = Buttons.Start; return GlobalParam.Button_Flag == 1; },
                 g => { g.Held = 0; return GlobalParam.GameMode == 1; },
                 g => { setBodyY = GlobalParam.b2dSetBody.GetPosition().Y; return GlobalParam.GameWaitFlag == 2; },
                 g =>
