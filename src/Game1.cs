@@ -997,7 +997,7 @@ namespace slime
 
                         Rectangle r_EndRollRock = new Rectangle(0, 0, 400, 640);
                         Rectangle r_EndRollSlime;
-                        r_EndRollSlime = new Rectangle(GlobalParam.EndDrow_X, 0, 32, 64);
+                        r_EndRollSlime = new Rectangle(GlobalParam.EndDraw_X, 0, 32, 64);
                         Rectangle r19 = new Rectangle(0, 0, 400, 640);
 
                         spriteBatch.Begin();
@@ -1014,7 +1014,7 @@ namespace slime
                         gpos2Mat5 = Matrix.CreateScale(1.5f);
                         m5 = Matrix.CreateTranslation(GlobalParam.gPos_EndRollSlime.X, GlobalParam.gPos_EndRollSlime.Y, 0);
                         // Scale, then translate, so the ending slime is enlarged 1.5 times at
-                        // gPos_EndRollSlime. EndDrow_X picks its 32-pixel animation column.
+                        // gPos_EndRollSlime. EndDraw_X picks its 32-pixel animation column.
                         m5 = gpos2Mat5 * m5;
 
                         spriteBatch.Begin(SpriteBlendMode.AlphaBlend,

@@ -96,8 +96,8 @@ namespace slime
                 //ゲームオーバー
                 GlobalParam.b2Joint_Wait=JointSet.WorldCenterJoint(GlobalParam.b2dSlime, GlobalParam.b2dSetBody);
                 GlobalParam.CharGraph = 4;
-                GlobalParam.Drow_X = 32;
-                GlobalParam.Drow_Y = 64;
+                GlobalParam.Draw_X = 32;
+                GlobalParam.Draw_Y = 64;
 
                 GlobalParam.Player_MainBGM.Stop();
                 GlobalParam.pSound_GameOver.Play();
@@ -497,32 +497,32 @@ namespace slime
                 // The post-increment means each frame value from 5 to 40 is checked before
                 // counting on; at 40 the counter returns to 0, giving eight 32-pixel frames, one
                 // every 5 frames.
-                switch (GlobalParam.EndDrowCount++)
+                switch (GlobalParam.EndDrawCount++)
                 {
                     case 5:
-                        GlobalParam.EndDrow_X = 0;
+                        GlobalParam.EndDraw_X = 0;
                         break;
                     case 10:
-                        GlobalParam.EndDrow_X = 32;
+                        GlobalParam.EndDraw_X = 32;
                         break;
                     case 15:
-                        GlobalParam.EndDrow_X = 64;
+                        GlobalParam.EndDraw_X = 64;
                         break;
                     case 20:
-                        GlobalParam.EndDrow_X = 96;
+                        GlobalParam.EndDraw_X = 96;
                         break;
                     case 25:
-                        GlobalParam.EndDrow_X = 128;
+                        GlobalParam.EndDraw_X = 128;
                         break;
                     case 30:
-                        GlobalParam.EndDrow_X = 160;
+                        GlobalParam.EndDraw_X = 160;
                         break;
                     case 35:
-                        GlobalParam.EndDrow_X = 192;
+                        GlobalParam.EndDraw_X = 192;
                         break;
                     case 40:
-                        GlobalParam.EndDrow_X = 224;
-                        GlobalParam.EndDrowCount = 0;
+                        GlobalParam.EndDraw_X = 224;
+                        GlobalParam.EndDrawCount = 0;
                         break;
                 }
                 switch (GlobalParam.WindowShift_Flag)//お光の動きと画面演出
@@ -661,8 +661,8 @@ namespace slime
                     }
                     GlobalParam.pSound_Clear.Play();
                     GlobalParam.CharGraph = 5;
-                    GlobalParam.Drow_X = 64;
-                    GlobalParam.Drow_Y = 64;
+                    GlobalParam.Draw_X = 64;
+                    GlobalParam.Draw_Y = 64;
                     GlobalParam.Desk_Count = 98;
 
                     Effect.ClearOn(0);
@@ -699,8 +699,8 @@ namespace slime
 
                     GlobalParam.pSound_GameOver.Play();
                     GlobalParam.CharGraph = 4;
-                    GlobalParam.Drow_X = 32;
-                    GlobalParam.Drow_Y = 64;
+                    GlobalParam.Draw_X = 32;
+                    GlobalParam.Draw_Y = 64;
                     GlobalParam.Desk_Count = 98;//関係ないよ
 
                     GlobalParam.Red_Flag = 1;

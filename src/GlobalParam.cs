@@ -275,7 +275,7 @@ namespace slime
         public static int HelpChange_X = 0;
         public static float Help_Wait = 0;
         public static int WindowShift_Flag = 0;
-        public static int EndDrowCount = 0;
+        public static int EndDrawCount = 0;
         public static int CreditOnPosition = 50;
         public static bool End_flag = false;
         public static float Slime_Scale = 1.5f;
@@ -318,10 +318,10 @@ namespace slime
         public static int Torch_Count;
         public static float Rock_Rotation;
 
-        public static int Drow_X;
-        public static int Drow_Y;
+        public static int Draw_X;
+        public static int Draw_Y;
         public static int WindowMoveSet;
-        public static int EndDrow_X;
+        public static int EndDraw_X;
 
         public static int Title_SlimeCount;
         public static bool Title_SlimeFlag;

@@ -131,7 +131,7 @@ namespace slime
         static Rectangle rect_help6;
 
         /// <summary>
-        /// This sets the player's sheet cell each frame in Drow_X/Drow_Y, which BlockDraw reads
+        /// This sets the player's sheet cell each frame in Draw_X/Draw_Y, which BlockDraw reads
         /// when it draws the slime. Every call advances animation_count by one.
         /// </summary>
         public static void TransitionDrawing1(Body body, int gra_rot_type)
@@ -200,45 +200,45 @@ namespace slime
             // above 24 give 96.
             if (speed > 0)
             {
-                GlobalParam.Drow_Y = 32;
+                GlobalParam.Draw_Y = 32;
                 if (animation_count > 24)
                 {
-                    GlobalParam.Drow_X = 96;
+                    GlobalParam.Draw_X = 96;
                     // Clearing the flag here lets the next fall reset the count again. This
                     // happens only after the last frame of the upward row is reached.
                     animation_flag = false;
                 }
                 else if (animation_count > 16)
                 {
-                    GlobalParam.Drow_X = 64;
+                    GlobalParam.Draw_X = 64;
                 }
                 else if (animation_count > 8)
                 {
-                    GlobalParam.Drow_X = 32;
+                    GlobalParam.Draw_X = 32;
                 }
                 else if (animation_count >= 0)
                 {
-                    GlobalParam.Drow_X = 0;
+                    GlobalParam.Draw_X = 0;
                 }
             }
             else
             {
-                GlobalParam.Drow_Y = 0;
+                GlobalParam.Draw_Y = 0;
                 if (animation_count > 24)
                 {
-                    GlobalParam.Drow_X = 96;
+                    GlobalParam.Draw_X = 96;
                 }
                 else if (animation_count > 16)
                 {
-                    GlobalParam.Drow_X = 64;
+                    GlobalParam.Draw_X = 64;
                 }
                 else if (animation_count > 8)
                 {
-                    GlobalParam.Drow_X = 32;
+                    GlobalParam.Draw_X = 32;
                 }
                 else if (animation_count >= 0)
                 {
-                    GlobalParam.Drow_X = 0;
+                    GlobalParam.Draw_X = 0;
                 }
             }
         }
@@ -315,7 +315,7 @@ namespace slime
                             float sl_rad = GlobalParam.b2dGetBody.GetAngle();
                             GlobalParam.gPos_Box.X = sl_pos.X;
                             GlobalParam.gPos_Box.Y = sl_pos.Y;
-                            Slime_rect = new Rectangle(GlobalParam.Drow_X, GlobalParam.Drow_Y, 32, 32);
+                            Slime_rect = new Rectangle(GlobalParam.Draw_X, GlobalParam.Draw_Y, 32, 32);
                             Vector2 origin1 = new Vector2(16, 16);
 
                             // The shared batch is closed so the slime can get its own transform
