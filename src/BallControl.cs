@@ -473,7 +473,7 @@ namespace slime
         /// Turns the world. A trigger turns by 0.01 * value * Rot_Power per call and drains MP. The
         /// stick turns by half that step and costs nothing. For example, a full trigger with
         /// Rot_Power 5 gives 0.05 rad per call. Turning is allowed only while Gravity_Rot stays
-        /// inside PlusAngle ± Spin_Rimit.
+        /// inside PlusAngle ± Spin_Limit.
         /// </summary>
         public static void PadInput()
         {
@@ -487,11 +487,11 @@ namespace slime
             if (GlobalParam.Black_Flag == 0 && !GlobalParam.Clear_Flag && GlobalParam.Red_Flag == 0 && GlobalParam.GameWaitFlag == 0)
             {
 
-                if (GlobalParam.padState[GlobalParam.padNumber].Triggers.Left > 0.4f && GlobalParam.Gravity_Rot > GlobalParam.PlusAngle - GlobalParam.Spin_Rimit && GlobalParam.Mp_X > 0)
+                if (GlobalParam.padState[GlobalParam.padNumber].Triggers.Left > 0.4f && GlobalParam.Gravity_Rot > GlobalParam.PlusAngle - GlobalParam.Spin_Limit && GlobalParam.Mp_X > 0)
                 {
                     // Applies the left turn only when the right-trigger turn would not also run,
                     // so the two triggers do not cancel each other out in one frame.
-                    if (GlobalParam.padState[GlobalParam.padNumber].Triggers.Right <= 0.4 || GlobalParam.Gravity_Rot >= GlobalParam.PlusAngle + GlobalParam.Spin_Rimit || GlobalParam.Mp_X <= 0)
+                    if (GlobalParam.padState[GlobalParam.padNumber].Triggers.Right <= 0.4 || GlobalParam.Gravity_Rot >= GlobalParam.PlusAngle + GlobalParam.Spin_Limit || GlobalParam.Mp_X <= 0)
                     {
                         // Takes 1 MP every fourth call while a trigger is held. The entry test
                         // needs Mp_X > 0, so the drain stops at zero.
@@ -548,7 +548,7 @@ namespace slime
                     }
 
                 }
-                else if (GlobalParam.padState[GlobalParam.padNumber].ThumbSticks.Left.X < -0.6f && GlobalParam.Gravity_Rot > GlobalParam.PlusAngle - GlobalParam.Spin_Rimit && GlobalParam.Black_Flag == 0 && GlobalParam.Red_Flag == 0)
+                else if (GlobalParam.padState[GlobalParam.padNumber].ThumbSticks.Left.X < -0.6f && GlobalParam.Gravity_Rot > GlobalParam.PlusAngle - GlobalParam.Spin_Limit && GlobalParam.Black_Flag == 0 && GlobalParam.Red_Flag == 0)
                 {
                     GlobalParam.Rand_Count++;
                     if (GlobalParam.Rand_Count > 3)
@@ -586,9 +586,9 @@ namespace slime
                         GlobalParam.Gravity_Rot += (float)6.28;
                     }
                 }
-                if (GlobalParam.padState[GlobalParam.padNumber].Triggers.Right > 0.4 && GlobalParam.Gravity_Rot < GlobalParam.PlusAngle + GlobalParam.Spin_Rimit && GlobalParam.Mp_X > 0)
+                if (GlobalParam.padState[GlobalParam.padNumber].Triggers.Right > 0.4 && GlobalParam.Gravity_Rot < GlobalParam.PlusAngle + GlobalParam.Spin_Limit && GlobalParam.Mp_X > 0)
                 {
-                    if (GlobalParam.padState[GlobalParam.padNumber].Triggers.Left <= 0.4f || GlobalParam.Gravity_Rot <= GlobalParam.PlusAngle - GlobalParam.Spin_Rimit || GlobalParam.Mp_X <= 0)
+                    if (GlobalParam.padState[GlobalParam.padNumber].Triggers.Left <= 0.4f || GlobalParam.Gravity_Rot <= GlobalParam.PlusAngle - GlobalParam.Spin_Limit || GlobalParam.Mp_X <= 0)
                     {
                         GlobalParam.Trigger_Count++;
                         if (GlobalParam.Trigger_Count > 3)
@@ -640,7 +640,7 @@ namespace slime
                         }
                     }
                 }
-                else if (GlobalParam.padState[GlobalParam.padNumber].ThumbSticks.Left.X > 0.6f && GlobalParam.Gravity_Rot < GlobalParam.PlusAngle + GlobalParam.Spin_Rimit && GlobalParam.Black_Flag == 0 && GlobalParam.Red_Flag == 0)
+                else if (GlobalParam.padState[GlobalParam.padNumber].ThumbSticks.Left.X > 0.6f && GlobalParam.Gravity_Rot < GlobalParam.PlusAngle + GlobalParam.Spin_Limit && GlobalParam.Black_Flag == 0 && GlobalParam.Red_Flag == 0)
                 {
                     GlobalParam.Rand_Count++;
                     if (GlobalParam.Rand_Count > 3)

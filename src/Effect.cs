@@ -897,13 +897,13 @@ namespace slime
         #endregion
         #endregion
 
-        #region Destory関係
+        #region Destroy関係
 
         //----------------------                                                                                                                                        
-        //  Destory                                       
+        //  Destroy                                       
         //----------------------
 
-        #region Destory描画
+        #region Destroy描画
         public static void DestroyOn(Vec2 p)
         {
             for (int i = 0; i < DESTROY_MAX; i++)
@@ -985,12 +985,12 @@ namespace slime
         }
         #endregion
 
-        #region Destory移動
+        #region Destroy移動
         public static void DestroyMove(World world)
         {
             for (int i = 0; i < DESTROY_MAX; i++)
             {
-                // Destoryが表示されていたら
+                // Destroyが表示されていたら
                 if (DESTROY[i].active)
                 {
                     //スプライトシートから切り取る座標を変更する
@@ -1155,7 +1155,7 @@ namespace slime
                             {
                                 // This runs once per countdown. A second run would try to destroy
                                 // a joint that is already gone.
-                                GlobalParam.b2dWorld.DestroyJoint(GlobalParam.b2Joint_Wait);
+                                GlobalParam.b2dWorld.DestroyJoint(GlobalParam.b2dJoint_Wait);
                                 GlobalParam.GameWaitFlag = 0;
 
                                 if (GlobalParam.Player_MainBGM.IsLooped == false)
@@ -2264,7 +2264,7 @@ namespace slime
             Flare_bInit();                        //Flare_b初期化関数
             ItemMesInit();                      //Item初期化関数
             FireInit();                         //Fire初期化関数
-            DestroyInit();                      //Destory初期化関数
+            DestroyInit();                      //Destroy初期化関数
             BlackInit();
             RedInit();
             ClearInit();

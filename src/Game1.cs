@@ -279,11 +279,11 @@ namespace slime
                     // button keeps the last value written here.
                     GlobalParam.ButtonColor.A = (byte)GlobalParam.ButtonAlpha;
 
-                    GlobalParam.Title_WAitCount++;
+                    GlobalParam.Title_WaitCount++;
 
                     // The slime and rock skit on the title starts only after 300 frames, about 5
                     // seconds.
-                    if (GlobalParam.Title_WAitCount > 300)
+                    if (GlobalParam.Title_WaitCount > 300)
                     {
                         // The slime walks right 1 pixel a frame from X -50 until it passes 240. It
                         // then waits there for 120 frames while Title_SlimeCount rises.
@@ -314,7 +314,7 @@ namespace slime
 
                             }
                         }
-                    }//if (Title_WAitCount>300)
+                    }//if (Title_WaitCount>300)
 
                     break;
 
@@ -332,7 +332,7 @@ namespace slime
                         // not run again. Life does not drain during the wait.
                         if (GlobalParam.GameWaitFlag == 1)
                         {
-                            GlobalParam.b2Joint_Wait = JointSet.WorldCenterJoint(GlobalParam.b2dSlime, GlobalParam.b2dSetBody);
+                            GlobalParam.b2dJoint_Wait = JointSet.WorldCenterJoint(GlobalParam.b2dSlime, GlobalParam.b2dSetBody);
                             GlobalParam.GameWaitFlag++;
                             GlobalParam.LifeDecrease = 0;
                             BallControl.ScreenBeatingFlagInit();
@@ -423,17 +423,17 @@ namespace slime
 
                     #region ゲームオーバー処理
                     //回転限界上
-                    if (GlobalParam.Gravity_Rot < (-GlobalParam.Spin_Rimit + GlobalParam.PlusAngle))
+                    if (GlobalParam.Gravity_Rot < (-GlobalParam.Spin_Limit + GlobalParam.PlusAngle))
                     {
                         // These checks only trigger Effect.GoMove2 on rotation and stick limits.
                         // No state is changed here.
                         Effect.GoMove2();
-                    }//if (GlobalParam.Gravity_Rot < (-GlobalParam.Spin_Rimit + GlobalParam.PlusAngle))
+                    }//if (GlobalParam.Gravity_Rot < (-GlobalParam.Spin_Limit + GlobalParam.PlusAngle))
                     //回転限界下
-                    if (GlobalParam.Gravity_Rot > (GlobalParam.Spin_Rimit + GlobalParam.PlusAngle))
+                    if (GlobalParam.Gravity_Rot > (GlobalParam.Spin_Limit + GlobalParam.PlusAngle))
                     {
                         Effect.GoMove2();
-                    }//if (GlobalParam.Gravity_Rot > (GlobalParam.Spin_Rimit + GlobalParam.PlusAngle))
+                    }//if (GlobalParam.Gravity_Rot > (GlobalParam.Spin_Limit + GlobalParam.PlusAngle))
 
                     //入力限界右
                     if (GlobalParam.padState[GlobalParam.padNumber].ThumbSticks.Left.X > 0.6)
@@ -529,9 +529,9 @@ namespace slime
                     // TransformNormal maps (x, y) to (x cos a - y sin a, x sin a + y cos a). For
                     // example, (0, 10) at a = pi/2 becomes (-10, 0).
                     Matrix rotationMatrix = Matrix.CreateRotationZ(GlobalParam.Gravity_Rot);//回転行列
-                    Vector3 rotatinGravity = Vector3.TransformNormal(new Vector3(GlobalParam.Gravity_Moving.X, GlobalParam.Gravity_Moving.Y, 0.0f), rotationMatrix);//回転行列→ベクトルへの変換
-                    GlobalParam.Gravity.X = rotatinGravity.X;//上記行列をX座標としてゲームに反映
-                    GlobalParam.Gravity.Y = rotatinGravity.Y;//上記をY座標に反映
+                    Vector3 rotatedGravity = Vector3.TransformNormal(new Vector3(GlobalParam.Gravity_Moving.X, GlobalParam.Gravity_Moving.Y, 0.0f), rotationMatrix);//回転行列→ベクトルへの変換
+                    GlobalParam.Gravity.X = rotatedGravity.X;//上記行列をX座標としてゲームに反映
+                    GlobalParam.Gravity.Y = rotatedGravity.Y;//上記をY座標に反映
 
                     // The world gravity is replaced each frame with the rotated vector. It follows
                     // Gravity_Rot, which is the same angle Draw uses to rotate the screen.
@@ -567,7 +567,7 @@ namespace slime
                         GlobalParam.Title_SlimeFlag = false;
                         GlobalParam.Title_SlimeCount = 0;
                         GlobalParam.Rock_Rotation = 0;
-                        GlobalParam.Title_WAitCount = 0;
+                        GlobalParam.Title_WaitCount = 0;
                     }
                     if (GlobalParam.padState[GlobalParam.padNumber].IsButtonDown(Buttons.A))
                     {
@@ -579,7 +579,7 @@ namespace slime
                         GlobalParam.Title_SlimeFlag = false;
                         GlobalParam.Title_SlimeCount = 0;
                         GlobalParam.Rock_Rotation = 0;
-                        GlobalParam.Title_WAitCount = 0;
+                        GlobalParam.Title_WaitCount = 0;
                     }
                     // The prompt blinks: shown for frames 0..89, hidden for 90..119. At exactly
                     // 120 neither branch writes, so it stays hidden. It then resets at 121.
@@ -777,7 +777,7 @@ namespace slime
                     TransitionDrawing.BlockDraw();
                     #endregion
 
-                    #region ---------*Speace 文字表記
+                    #region ---------*Space 文字表記
                     #region |-x-| Bar回りの描画
                     Rectangle r_HP_BAR = new Rectangle(0, 9, 260, 44);
                     // Life_X times 0.0257 maps 9999 life to about 257 pixels, which fits inside
@@ -842,7 +842,7 @@ namespace slime
                     Item.ItemDraw();
                     #endregion
 
-                    #endregion//Speace 文字表記
+                    #endregion//Space 文字表記
 
                     #region ★Effectの表示ゲームModeカウント
                     Effect.FlareDraw(GlobalParam.b2dSlime, GlobalParam.ScrollPoint);

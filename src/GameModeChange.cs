@@ -94,7 +94,7 @@ namespace slime
             if (GlobalParam.Life_X <= 0)
             {
                 //ゲームオーバー
-                GlobalParam.b2Joint_Wait=JointSet.WorldCenterJoint(GlobalParam.b2dSlime, GlobalParam.b2dSetBody);
+                GlobalParam.b2dJoint_Wait=JointSet.WorldCenterJoint(GlobalParam.b2dSlime, GlobalParam.b2dSetBody);
                 GlobalParam.CharGraph = 4;
                 GlobalParam.Draw_X = 32;
                 GlobalParam.Draw_Y = 64;
@@ -239,7 +239,7 @@ namespace slime
                 GlobalParam.Help_Wait = 0f;
             }
             GlobalParam.Warp_Ani+=0.02f;
-            GlobalParam.Bumpper_Count++;
+            GlobalParam.Bumper_Count++;
 
         }
         public static void GameModeShift_Case2()
@@ -487,7 +487,7 @@ namespace slime
                     GlobalParam.Title_SlimeFlag = false;
                     GlobalParam.Title_SlimeCount = 0;
                     GlobalParam.Rock_Rotation = 0f;
-                    GlobalParam.Title_WAitCount = 0;
+                    GlobalParam.Title_WaitCount = 0;
                     GlobalParam.Player_EndRoll.Stop();
 
                     MapCreate.InitWorld();
@@ -666,7 +666,7 @@ namespace slime
                     GlobalParam.Desk_Count = 98;
 
                     Effect.ClearOn(0);
-                    GlobalParam.b2Joint_Wait = JointSet.WorldCenterJoint(GlobalParam.b2dSlime, GlobalParam.b2dSetBody);
+                    GlobalParam.b2dJoint_Wait = JointSet.WorldCenterJoint(GlobalParam.b2dSlime, GlobalParam.b2dSetBody);
 
                     vigVol = 0.0f;
                     vigPitch = 0.0f;
@@ -704,7 +704,7 @@ namespace slime
                     GlobalParam.Desk_Count = 98;//関係ないよ
 
                     GlobalParam.Red_Flag = 1;
-                    GlobalParam.b2Joint_Wait = JointSet.WorldCenterJoint(GlobalParam.b2dSlime, GlobalParam.b2dSetBody);
+                    GlobalParam.b2dJoint_Wait = JointSet.WorldCenterJoint(GlobalParam.b2dSlime, GlobalParam.b2dSetBody);
 
                     Effect.GameoverInit();
 
@@ -720,7 +720,7 @@ namespace slime
                     GlobalParam.Title_SlimeFlag = false;
                     GlobalParam.Title_SlimeCount = 0;
                     GlobalParam.Rock_Rotation = 0f;
-                    GlobalParam.Title_WAitCount = 0;
+                    GlobalParam.Title_WaitCount = 0;
 
                 }
 

@@ -86,15 +86,15 @@ namespace slime //全ギミック統合
                     GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(-300, 300));
                     break;
             }
-            if (GlobalParam.Bumpper_Flag == true)
+            if (GlobalParam.Bumper_Flag == true)
             {
                 // Count runs 1 to 121, then wraps to 0 and is raised to 1 again on the same call.
-                if (GlobalParam.Bumpper_Count > 120)
+                if (GlobalParam.Bumper_Count > 120)
                 {
-                    GlobalParam.Bumpper_Count = 0;
+                    GlobalParam.Bumper_Count = 0;
                 }
 
-                GlobalParam.Bumpper_Count++;
+                GlobalParam.Bumper_Count++;
             }
         }
     }

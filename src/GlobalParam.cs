@@ -171,7 +171,7 @@ namespace slime
         /// </summary>
         public static float Gravity_Rot= 0;
         public static float Rot_Power = 1;
-        public static float Spin_Rimit = 0.4f;
+        public static float Spin_Limit = 0.4f;
         public static int Gravity_Rot_Type = 1;
         public static int Score = 0;
         public static int Plus_Score = 0;
@@ -262,7 +262,7 @@ namespace slime
         public static float Power = 0;
         public static float Shot_Angle = 0;
         public static int Flag_Shot = 0;
-        public static bool Bumpper_Flag= false;
+        public static bool Bumper_Flag= false;
         public static bool Torch_Flag = false;
         public static bool Fan_Flag = false;
         public static int Fan_Count = 0;
@@ -297,7 +297,7 @@ namespace slime
         public static Body b2dMcircle;
         public static Body b2dBridge;
         public static Joint b2dJoint_Map;
-        public static Joint b2Joint_Wait;
+        public static Joint b2dJoint_Wait;
         /// <summary>
         /// There is one state per controller, four in total.
         /// </summary>
@@ -314,7 +314,7 @@ namespace slime
         /// Both motors are set to 1 when a spin starts.
         /// </summary>
         public static float vive_data_R = 0;
-        public static int Bumpper_Count;
+        public static int Bumper_Count;
         public static int Torch_Count;
         public static float Rock_Rotation;
 
@@ -325,7 +325,7 @@ namespace slime
 
         public static int Title_SlimeCount;
         public static bool Title_SlimeFlag;
-        public static int Title_WAitCount;
+        public static int Title_WaitCount;
         public static int padNumber;
 
         //Video

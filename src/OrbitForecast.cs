@@ -19,7 +19,7 @@ namespace slime
     /// </summary>
     static class OrbitForecast
     {
-        //silme軌道予測
+        //slime軌道予測
         public static void Orbit()
         {
             // The preview runs only when none of the shot, black, red, clear or wait states is

@@ -589,19 +589,19 @@ namespace slime
                                         // 90 gives x 96, 61 to 90 gives 64, 31 to 60 gives 32, and
                                         // 1 to 30 gives 0. At 0 or below no branch runs, and the
                                         // static rect keeps the last frame chosen.
-                                        if (GlobalParam.Bumpper_Count > 90)
+                                        if (GlobalParam.Bumper_Count > 90)
                                         {
                                             Cip_rect42 = new Rectangle(96, 32, 32, 32);
                                         }
-                                        else if (GlobalParam.Bumpper_Count > 60)
+                                        else if (GlobalParam.Bumper_Count > 60)
                                         {
                                             Cip_rect42 = new Rectangle(64, 32, 32, 32);
                                         }
-                                        else if (GlobalParam.Bumpper_Count > 30)
+                                        else if (GlobalParam.Bumper_Count > 30)
                                         {
                                             Cip_rect42 = new Rectangle(32, 32, 32, 32);
                                         }
-                                        else if (GlobalParam.Bumpper_Count > 0)
+                                        else if (GlobalParam.Bumper_Count > 0)
                                         {
                                             Cip_rect42 = new Rectangle(0, 32, 32, 32);
                                         }
@@ -609,30 +609,30 @@ namespace slime
                                         , Color.White, map_rad, GlobalParam.gPos_Center + origin2, 1.0f, SpriteEffects.None, 0);
                                         // The flag is raised on every frame a bumper is drawn;
                                         // nothing in this method lowers it.
-                                        GlobalParam.Bumpper_Flag = true;
+                                        GlobalParam.Bumper_Flag = true;
                                         break;
                                     case 43:
                                         // This bumper uses the same thresholds as case 42, but on
                                         // the texture's top row.
-                                        if (GlobalParam.Bumpper_Count > 90)
+                                        if (GlobalParam.Bumper_Count > 90)
                                         {
                                             Cip_rect43 = new Rectangle(96, 0, 32, 32);
                                         }
-                                        else if (GlobalParam.Bumpper_Count > 60)
+                                        else if (GlobalParam.Bumper_Count > 60)
                                         {
                                             Cip_rect43 = new Rectangle(64, 0, 32, 32);
                                         }
-                                        else if (GlobalParam.Bumpper_Count > 30)
+                                        else if (GlobalParam.Bumper_Count > 30)
                                         {
                                             Cip_rect43 = new Rectangle(32, 0, 32, 32);
                                         }
-                                        else if (GlobalParam.Bumpper_Count > 0)
+                                        else if (GlobalParam.Bumper_Count > 0)
                                         {
                                             Cip_rect43 = new Rectangle(0, 0, 32, 32);
                                         }
                                         Game1.spriteBatch.Draw(GlobalParam.pTexture_Bumper, GlobalParam.gPos_Box + new Vector2(GlobalParam.RX, GlobalParam.RY), Cip_rect43
                                         , Color.White, map_rad, GlobalParam.gPos_Center + origin2, 1.0f, SpriteEffects.None, 0);
-                                        GlobalParam.Bumpper_Flag = true;
+                                        GlobalParam.Bumper_Flag = true;
                                         break;
                                     case 44:
                                         Game1.spriteBatch.Draw(GlobalParam.pTexture_MapTip, GlobalParam.gPos_Box + new Vector2(GlobalParam.RX, GlobalParam.RY), Cip_rect44
@@ -780,7 +780,7 @@ namespace slime
                             // shifted by RX/RY.
                             Vector2 origin8 = new Vector2(240, 304);
                             Vector2 origin9 = new Vector2(240, 272);
-                            Vector2 origine10 = new Vector2(144, 272);
+                            Vector2 origin10 = new Vector2(144, 272);
                             Vector2 origin11 = new Vector2(80, 272);
                             Vector2 origin12 = new Vector2(112, 272);
                             Vector2 origin13 = new Vector2(48, 272);
@@ -800,7 +800,7 @@ namespace slime
                                         break;
                                     case 65:
                                         Game1.spriteBatch.Draw(GlobalParam.pTexture_Wall, GlobalParam.gPos_Box, Wall_rect3
-                                            , Color.White, wall_rad, GlobalParam.gPos_Center + origine10, 1.0f, SpriteEffects.None, 0);
+                                            , Color.White, wall_rad, GlobalParam.gPos_Center + origin10, 1.0f, SpriteEffects.None, 0);
                                         break;
                                     case 66:
                                         Game1.spriteBatch.Draw(GlobalParam.pTexture_Wall, GlobalParam.gPos_Box, Wall_rect4
