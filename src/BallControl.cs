@@ -683,9 +683,9 @@ namespace slime
         /// <summary>
         /// Shoulder-button dash as a state machine. OperationType 0 is idle, 1 and 2 mean left or
         /// right was requested, and 3 means a dash is running or the button is still held. Flag is
-        /// true while Desk_Count steps through the dash schedule.
+        /// true while Dash_Count steps through the dash schedule.
         /// </summary>
-        public static void ScreenBeating()
+        public static void Dash()
         {
             if (GlobalParam.Black_Flag == 0 && !GlobalParam.Clear_Flag && GlobalParam.Red_Flag == 0 && GlobalParam.GameWaitFlag == 0)
             {
@@ -694,13 +694,13 @@ namespace slime
                 if (GlobalParam.padState[GlobalParam.padNumber].IsButtonDown(Buttons.LeftShoulder) && GlobalParam.OperationType == 0 && GlobalParam.Mp_X >= 40 && !Flag)
                 {
                     GlobalParam.OperationType = 1;
-                    GlobalParam.Desk_Count = 0;
+                    GlobalParam.Dash_Count = 0;
 
                 }
                 if (GlobalParam.padState[GlobalParam.padNumber].IsButtonDown(Buttons.RightShoulder) && GlobalParam.OperationType == 0 && GlobalParam.Mp_X >= 40 && !Flag)
                 {
                     GlobalParam.OperationType = 2;
-                    GlobalParam.Desk_Count = 0;
+                    GlobalParam.Dash_Count = 0;
 
                 }
 
@@ -716,12 +716,12 @@ namespace slime
                 {
                     if (Flag)
                     {
-                        // Desk_Count is post-incremented. It is reset to 0 on the press and the
+                        // Dash_Count is post-incremented. It is reset to 0 on the press and the
                         // dash starts in that same call, so step 1 is the second call after
                         // launch. Step 4 restores the saved velocity. Step 5 kicks again with full
                         // rumble. Step 6 sets the saved speed back with the dash's sign. Step 14
                         // ends the dash and stops the rumble.
-                        switch (GlobalParam.Desk_Count++)
+                        switch (GlobalParam.Dash_Count++)
                         {
                             case 1:
                                 // MP spent since the press may leave less than 40; MP stops at 0.
@@ -729,14 +729,14 @@ namespace slime
                                 GlobalParam.TotalUse_MP += 40;
                                 break;
                             case 4:
-                                GlobalParam.b2dSlime.SetLinearVelocity(DeskGetVelocity);
+                                GlobalParam.b2dSlime.SetLinearVelocity(DashGetVelocity);
                                 break;
 
                             case 5:
                                 GlobalParam.vive_data_L = 1.0f;      /* 左モーター */
                                 GlobalParam.vive_data_R = 1.0f;      /* 右モーター */
                                 GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, GlobalParam.vive_data_L, GlobalParam.vive_data_R);
-                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DeskGetVelocity.X - GlobalParam.Plus_Velocity, DeskGetVelocity.Y));
+                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DashGetVelocity.X - GlobalParam.Plus_Velocity, DashGetVelocity.Y));
                                 break;
 
                             case 6:
@@ -747,28 +747,28 @@ namespace slime
                                 // way it came.
                                 if (GlobalParam.Gravity_Rot_Type == 1 || GlobalParam.Gravity_Rot_Type == 3)
                                 {
-                                    DeskGetVelocity.X = System.Math.Abs(DeskGetVelocity.X);
+                                    DashGetVelocity.X = System.Math.Abs(DashGetVelocity.X);
 
                                     if (GlobalParam.Plus_Velocity < 0)
                                     {
-                                        GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(-DeskGetVelocity.X, DeskGetVelocity.Y));
+                                        GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(-DashGetVelocity.X, DashGetVelocity.Y));
                                     }
                                     else if (GlobalParam.Plus_Velocity > 0)
                                     {
-                                        GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DeskGetVelocity.X, DeskGetVelocity.Y));
+                                        GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DashGetVelocity.X, DashGetVelocity.Y));
                                     }
                                 }
                                 else if (GlobalParam.Gravity_Rot_Type == 4 || GlobalParam.Gravity_Rot_Type == 2)
                                 {
-                                    DeskGetVelocity.Y = System.Math.Abs(DeskGetVelocity.Y);
+                                    DashGetVelocity.Y = System.Math.Abs(DashGetVelocity.Y);
 
                                     if (GlobalParam.Plus_Velocity < 0)
                                     {
-                                        GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DeskGetVelocity.X, DeskGetVelocity.Y));
+                                        GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DashGetVelocity.X, DashGetVelocity.Y));
                                     }
                                     else if (GlobalParam.Plus_Velocity > 0)
                                     {
-                                        GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DeskGetVelocity.X, -DeskGetVelocity.Y));
+                                        GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DashGetVelocity.X, -DashGetVelocity.Y));
                                     }
                                 }
                                 break;
@@ -796,7 +796,7 @@ namespace slime
 
                         // The velocity before the dash is saved, so the schedule can restore it
                         // afterwards.
-                        DeskGetVelocity = GlobalParam.b2dSlime.GetLinearVelocity();
+                        DashGetVelocity = GlobalParam.b2dSlime.GetLinearVelocity();
                         Flag = true;
                         GlobalParam.OperationType = 3;
                         GlobalParam.pSound_Quick.Play();
@@ -806,17 +806,17 @@ namespace slime
                         switch (GlobalParam.Gravity_Rot_Type)
                         {
                             case 4:
-                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DeskGetVelocity.X, GlobalParam.Plus_Velocity));
+                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DashGetVelocity.X, GlobalParam.Plus_Velocity));
                                 GlobalParam.Plus_Velocity = PLUSVELOCITY;
                                 break;
                             case 1:
-                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(GlobalParam.Plus_Velocity, DeskGetVelocity.Y));
+                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(GlobalParam.Plus_Velocity, DashGetVelocity.Y));
                                 break;
                             case 2:
-                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DeskGetVelocity.X, -GlobalParam.Plus_Velocity));
+                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DashGetVelocity.X, -GlobalParam.Plus_Velocity));
                                 break;
                             case 3:
-                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(-GlobalParam.Plus_Velocity, DeskGetVelocity.Y));
+                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(-GlobalParam.Plus_Velocity, DashGetVelocity.Y));
                                 GlobalParam.Plus_Velocity = PLUSVELOCITY;
                                 break;
                         }
@@ -825,24 +825,24 @@ namespace slime
                     if (GlobalParam.OperationType == 2 && !Flag)
                     {
                         GlobalParam.Plus_Velocity = PLUSVELOCITY;
-                        DeskGetVelocity = GlobalParam.b2dSlime.GetLinearVelocity();
+                        DashGetVelocity = GlobalParam.b2dSlime.GetLinearVelocity();
                         Flag = true;
                         GlobalParam.OperationType = 3;
                         GlobalParam.pSound_Quick.Play();
                         switch (GlobalParam.Gravity_Rot_Type)
                         {
                             case 4:
-                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DeskGetVelocity.X, GlobalParam.Plus_Velocity));
+                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DashGetVelocity.X, GlobalParam.Plus_Velocity));
                                 GlobalParam.Plus_Velocity = -PLUSVELOCITY;
                                 break;
                             case 1:
-                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(GlobalParam.Plus_Velocity, DeskGetVelocity.Y));
+                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(GlobalParam.Plus_Velocity, DashGetVelocity.Y));
                                 break;
                             case 2:
-                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DeskGetVelocity.X, -GlobalParam.Plus_Velocity));
+                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DashGetVelocity.X, -GlobalParam.Plus_Velocity));
                                 break;
                             case 3:
-                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(-GlobalParam.Plus_Velocity, DeskGetVelocity.Y));
+                                GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(-GlobalParam.Plus_Velocity, DashGetVelocity.Y));
                                 GlobalParam.Plus_Velocity = -PLUSVELOCITY;
                                 break;
                         }
@@ -856,7 +856,7 @@ namespace slime
         /// <summary>
         /// Clears the dash state so that a new stage starts idle with no dash in progress.
         /// </summary>
-        public static void ScreenBeatingFlagInit()
+        public static void DashFlagInit()
         {
             GlobalParam.OperationType = 0;
             Flag = false;
@@ -871,7 +871,7 @@ namespace slime
         /// Velocity captured at launch. Step 6 may overwrite one of its components with the
         /// absolute value.
         /// </summary>
-        private static Vec2 DeskGetVelocity = new Vec2(0.0f, 0.0f);
+        private static Vec2 DashGetVelocity = new Vec2(0.0f, 0.0f);
 
     }
 }

@@ -335,7 +335,7 @@ namespace slime
                             GlobalParam.b2dJoint_Wait = JointSet.WorldCenterJoint(GlobalParam.b2dSlime, GlobalParam.b2dSetBody);
                             GlobalParam.GameWaitFlag++;
                             GlobalParam.LifeDecrease = 0;
-                            BallControl.ScreenBeatingFlagInit();
+                            BallControl.DashFlagInit();
                             Effect.StartOn(0);
                         }
                     }
@@ -397,8 +397,8 @@ namespace slime
                         //パッド入力
                         BallControl.PadInput();
 
-                        //振動関連
-                        BallControl.ScreenBeating();
+                        //ダッシュ
+                        BallControl.Dash();
 
                         //ジャンプ
                         BallControl.BallJump(GlobalParam.b2dSlime);

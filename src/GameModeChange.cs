@@ -663,7 +663,7 @@ namespace slime
                     GlobalParam.CharGraph = 5;
                     GlobalParam.Draw_X = 64;
                     GlobalParam.Draw_Y = 64;
-                    GlobalParam.Desk_Count = 98;
+                    GlobalParam.Dash_Count = 98;
 
                     Effect.ClearOn(0);
                     GlobalParam.b2dJoint_Wait = JointSet.WorldCenterJoint(GlobalParam.b2dSlime, GlobalParam.b2dSetBody);
@@ -701,7 +701,7 @@ namespace slime
                     GlobalParam.CharGraph = 4;
                     GlobalParam.Draw_X = 32;
                     GlobalParam.Draw_Y = 64;
-                    GlobalParam.Desk_Count = 98;//関係ないよ
+                    GlobalParam.Dash_Count = 98;//関係ないよ
 
                     GlobalParam.Red_Flag = 1;
                     GlobalParam.b2dJoint_Wait = JointSet.WorldCenterJoint(GlobalParam.b2dSlime, GlobalParam.b2dSetBody);

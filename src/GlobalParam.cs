@@ -189,9 +189,9 @@ namespace slime
         public static int HiJump_Count = 0;
         public static int Trigger_Count = 0;
         public static bool SetDataFlag = false;
-        public static bool Desk_Flag = false;
+        public static bool Dash_Flag = false;
         public static int OperationType = 0;
-        public static int Desk_Count = 200;
+        public static int Dash_Count = 200;
         public static int Rand_InterVal = 2;
         public static Vector2 gPos_EndRollSlime;
         public static Vector2 gPos_EndRollOrbe;
