@@ -32,16 +32,16 @@ namespace slime
 
             // Counts calls while rumble is on. On the 21st call it zeroes both motors and clears
             // the flag, so each high jump rumbles for a fixed number of frames.
-            if (GlobalParam.vive_flag)
+            if (GlobalParam.vibration_flag)
             {
-                GlobalParam.vive_count++;
-                if (GlobalParam.vive_count > 20)
+                GlobalParam.vibration_count++;
+                if (GlobalParam.vibration_count > 20)
                 {
-                    GlobalParam.vive_data_L = 0.0f;      /* 左モーター */
-                    GlobalParam.vive_data_R = 0.0f;      /* 右モーター */
-                    GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, GlobalParam.vive_data_L, GlobalParam.vive_data_R);
-                    GlobalParam.vive_count = 0;
-                    GlobalParam.vive_flag = false;
+                    GlobalParam.vibration_L = 0.0f;      /* 左モーター */
+                    GlobalParam.vibration_R = 0.0f;      /* 右モーター */
+                    GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, GlobalParam.vibration_L, GlobalParam.vibration_R);
+                    GlobalParam.vibration_count = 0;
+                    GlobalParam.vibration_flag = false;
 
                 }
             }
@@ -105,12 +105,12 @@ namespace slime
 
                                 GlobalParam.Point_SetColor.G = 140;
                                 GlobalParam.Point_SetColor.B = 80;
-                                // Starts rumble at half strength. The vive_flag counter at the top
-                                // of this method stops it again after 21 calls.
-                                GlobalParam.vive_flag = true;
-                                GlobalParam.vive_data_L = 0.5f;      /* 左モーター */
-                                GlobalParam.vive_data_R = 0.5f;      /* 右モーター */
-                                GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, GlobalParam.vive_data_L, GlobalParam.vive_data_R);
+                                // Starts rumble at half strength. The vibration_flag counter at the
+                                // top of this method stops it again after 21 calls.
+                                GlobalParam.vibration_flag = true;
+                                GlobalParam.vibration_L = 0.5f;      /* 左モーター */
+                                GlobalParam.vibration_R = 0.5f;      /* 右モーター */
+                                GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, GlobalParam.vibration_L, GlobalParam.vibration_R);
                             }
                             else
                             {
@@ -154,10 +154,10 @@ namespace slime
                                 Effect.Shock_bOn(pos);
                                 GlobalParam.Mp_X -= 20;
                                 GlobalParam.TotalUse_MP += 20;
-                                GlobalParam.vive_flag = true;
-                                GlobalParam.vive_data_L = 0.5f;      /* 左モーター */
-                                GlobalParam.vive_data_R = 0.5f;      /* 右モーター */
-                                GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, GlobalParam.vive_data_L, GlobalParam.vive_data_R);
+                                GlobalParam.vibration_flag = true;
+                                GlobalParam.vibration_L = 0.5f;      /* 左モーター */
+                                GlobalParam.vibration_R = 0.5f;      /* 右モーター */
+                                GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, GlobalParam.vibration_L, GlobalParam.vibration_R);
                             }
                             else
                             {
@@ -197,10 +197,10 @@ namespace slime
 
                                 GlobalParam.Point_SetColor.G = 140;
                                 GlobalParam.Point_SetColor.B = 80;
-                                GlobalParam.vive_flag = true;
-                                GlobalParam.vive_data_L = 0.5f;      /* 左モーター */
-                                GlobalParam.vive_data_R = 0.5f;      /* 右モーター */
-                                GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, GlobalParam.vive_data_L, GlobalParam.vive_data_R);
+                                GlobalParam.vibration_flag = true;
+                                GlobalParam.vibration_L = 0.5f;      /* 左モーター */
+                                GlobalParam.vibration_R = 0.5f;      /* 右モーター */
+                                GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, GlobalParam.vibration_L, GlobalParam.vibration_R);
                             }
                             else
                             {
@@ -240,10 +240,10 @@ namespace slime
                                 Effect.Shock_bOn(pos);
                                 GlobalParam.Mp_X -= 20;
                                 GlobalParam.TotalUse_MP += 20;
-                                GlobalParam.vive_flag = true;
-                                GlobalParam.vive_data_L = 0.5f;      /* 左モーター */
-                                GlobalParam.vive_data_R = 0.5f;      /* 右モーター */
-                                GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, GlobalParam.vive_data_L, GlobalParam.vive_data_R);
+                                GlobalParam.vibration_flag = true;
+                                GlobalParam.vibration_L = 0.5f;      /* 左モーター */
+                                GlobalParam.vibration_R = 0.5f;      /* 右モーター */
+                                GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, GlobalParam.vibration_L, GlobalParam.vibration_R);
                             }
                             else
                             {
@@ -733,9 +733,9 @@ namespace slime
                                 break;
 
                             case 5:
-                                GlobalParam.vive_data_L = 1.0f;      /* 左モーター */
-                                GlobalParam.vive_data_R = 1.0f;      /* 右モーター */
-                                GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, GlobalParam.vive_data_L, GlobalParam.vive_data_R);
+                                GlobalParam.vibration_L = 1.0f;      /* 左モーター */
+                                GlobalParam.vibration_R = 1.0f;      /* 右モーター */
+                                GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, GlobalParam.vibration_L, GlobalParam.vibration_R);
                                 GlobalParam.b2dSlime.SetLinearVelocity(new Vec2(DashGetVelocity.X - GlobalParam.Plus_Velocity, DashGetVelocity.Y));
                                 break;
 
@@ -777,9 +777,9 @@ namespace slime
                                 GlobalParam.Plus_Velocity = 0.0f;
                                 Flag = false;
 
-                                GlobalParam.vive_data_L = 0.0f;      /* 左モーター */
-                                GlobalParam.vive_data_R = 0.0f;      /* 右モーター */
-                                GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, GlobalParam.vive_data_L, GlobalParam.vive_data_R);
+                                GlobalParam.vibration_L = 0.0f;      /* 左モーター */
+                                GlobalParam.vibration_R = 0.0f;      /* 右モーター */
+                                GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, GlobalParam.vibration_L, GlobalParam.vibration_R);
                                 break;
                         }
                     }

@@ -624,10 +624,6 @@ namespace slime
 
         public static void GameModeShift_Case3()
         {
-
-            float vigVol;
-            float vigPitch;
-
             //ゴール判定
 
             Rectangle rcSlime = new Rectangle(
@@ -668,10 +664,8 @@ namespace slime
                     Effect.ClearOn(0);
                     GlobalParam.b2dJoint_Wait = JointSet.WorldCenterJoint(GlobalParam.b2dSlime, GlobalParam.b2dSetBody);
 
-                    vigVol = 0.0f;
-                    vigPitch = 0.0f;
                     // Zero on both motors stops any vibration still running when play ends.
-                    GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, vigVol, vigPitch);
+                    GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, 0.0f, 0.0f);
 
                 }
             }
@@ -710,9 +704,7 @@ namespace slime
 
 
                     //コントローラの振動ストップ
-                    vigVol = 0.0f;
-                    vigPitch = 0.0f;
-                    GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, vigVol, vigPitch);
+                    GamePad.SetVibration((PlayerIndex)GlobalParam.padNumber, 0.0f, 0.0f);
 
                     //タイトル画面のスライムと石の初期化
                     GlobalParam.gPos_TitleSlime = new Vector2(-50, 514f);

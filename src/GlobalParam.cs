@@ -307,13 +307,13 @@ namespace slime
         public static float Plus_Velocity;
         public static int RF;
         public static int Rand_Go;
-        public static bool vive_flag = false;
-        public static int vive_count = 0;
-        public static float vive_data_L = 0;
+        public static bool vibration_flag = false;
+        public static int vibration_count = 0;
+        public static float vibration_L = 0;
         /// <summary>
         /// Both motors are set to 1 when a spin starts.
         /// </summary>
-        public static float vive_data_R = 0;
+        public static float vibration_R = 0;
         public static int Bumper_Count;
         public static int Torch_Count;
         public static float Rock_Rotation;

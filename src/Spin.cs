@@ -46,13 +46,13 @@ namespace slime
            Joint2 = SpinJoint(Box, Box_S,world);
 
           GlobalParam.pSound_Vibration.Play();
-          // Vibration starts at full strength on both motors; vive_flag and the two levels stay in
-          // shared state for code elsewhere to read.
-          GlobalParam.vive_flag = true;
-          GlobalParam.vive_data_L = 1f;
-          GlobalParam.vive_data_R = 1f;
-          GamePad.SetVibration(PlayerIndex.One, GlobalParam.vive_data_L,
-            GlobalParam.vive_data_R);
+          // Vibration starts at full strength on both motors; vibration_flag and the two levels stay
+          // in shared state for code elsewhere to read.
+          GlobalParam.vibration_flag = true;
+          GlobalParam.vibration_L = 1f;
+          GlobalParam.vibration_R = 1f;
+          GamePad.SetVibration(PlayerIndex.One, GlobalParam.vibration_L,
+            GlobalParam.vibration_R);
              
 
 
