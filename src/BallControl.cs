@@ -17,7 +17,7 @@ namespace slime
     static class BallControl
     {
         /// <summary>
-        /// Dash speed, and also the modulus used to read the hundreds digit of body tags.
+        /// Dash speed.
         /// </summary>
         private const int PLUSVELOCITY = 1000;
 
@@ -86,8 +86,8 @@ namespace slime
                         // For example, 1105 % 1000 = 105, and 105 / 100 = 1 in integer division.
                         // Only bodies tagged with a 1 there count as bounce surfaces, and the
                         // contact normal must point against gravity for this band.
-                        if (((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1 && Game1.ContactList[Count].Normal.Y > 0) ||
-                            ((int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1 && Game1.ContactList[Count].Normal.Y > 0))
+                        if (((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % 1000 / 100 == 1 && Game1.ContactList[Count].Normal.Y > 0) ||
+                            ((int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % 1000 / 100 == 1 && Game1.ContactList[Count].Normal.Y > 0))
                         {
                             Vec2 pos;
                             pos = body.GetPosition();
@@ -131,8 +131,8 @@ namespace slime
                             NewVelocity = jump_velocity / Velocity;
                             vel.Y = vel.Y * NewVelocity;
                         }
-                        else if ((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1 ||
-                            (int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1)
+                        else if ((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % 1000 / 100 == 1 ||
+                            (int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % 1000 / 100 == 1)
                         {
                             Vec2 pos = body.GetPosition();
                             Effect.Flare_bOn(pos, 0);
@@ -140,8 +140,8 @@ namespace slime
                         }
                         break;
                     case 2:
-                        if (((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1 && Game1.ContactList[Count].Normal.X > 0) ||
-                            ((int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1 && Game1.ContactList[Count].Normal.X > 0))
+                        if (((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % 1000 / 100 == 1 && Game1.ContactList[Count].Normal.X > 0) ||
+                            ((int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % 1000 / 100 == 1 && Game1.ContactList[Count].Normal.X > 0))
                         {
                             Vec2 pos;
                             pos = body.GetPosition();
@@ -171,8 +171,8 @@ namespace slime
                             NewVelocity = jump_velocity / Velocity;
                             vel.X = vel.X * NewVelocity;
                         }
-                        else if ((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1 ||
-                            (int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1)
+                        else if ((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % 1000 / 100 == 1 ||
+                            (int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % 1000 / 100 == 1)
                         {
                             Vec2 pos = body.GetPosition();
                             Effect.Flare_bOn(pos, 0);
@@ -180,8 +180,8 @@ namespace slime
                         }
                         break;
                     case 3:
-                        if (((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1 && Game1.ContactList[Count].Normal.Y < 0) ||
-                            ((int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1 && Game1.ContactList[Count].Normal.Y < 0))
+                        if (((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % 1000 / 100 == 1 && Game1.ContactList[Count].Normal.Y < 0) ||
+                            ((int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % 1000 / 100 == 1 && Game1.ContactList[Count].Normal.Y < 0))
                         {
                             Vec2 pos;
                             pos = body.GetPosition();
@@ -217,8 +217,8 @@ namespace slime
                             NewVelocity = jump_velocity / Velocity;
                             vel.Y = vel.Y * NewVelocity;
                         }
-                        else if ((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1 ||
-                            (int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1)
+                        else if ((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % 1000 / 100 == 1 ||
+                            (int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % 1000 / 100 == 1)
                         {
                             Vec2 pos = body.GetPosition();
                             Effect.Flare_bOn(pos, 0);
@@ -226,8 +226,8 @@ namespace slime
                         }
                         break;
                     case 4:
-                        if (((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1 && Game1.ContactList[Count].Normal.X < 0) ||
-                            ((int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1 && Game1.ContactList[Count].Normal.X < 0))
+                        if (((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % 1000 / 100 == 1 && Game1.ContactList[Count].Normal.X < 0) ||
+                            ((int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % 1000 / 100 == 1 && Game1.ContactList[Count].Normal.X < 0))
                         {
                             Vec2 pos;
                             pos = body.GetPosition();
@@ -257,8 +257,8 @@ namespace slime
                             NewVelocity = jump_velocity / Velocity;
                             vel.X = vel.X * NewVelocity;
                         }
-                        else if ((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1 ||
-                            (int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % (PLUSVELOCITY) / 100 == 1)
+                        else if ((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % 1000 / 100 == 1 ||
+                            (int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % 1000 / 100 == 1)
                         {
                             Vec2 pos = body.GetPosition();
                             Effect.Flare_bOn(pos, 0);

@@ -23,9 +23,7 @@ namespace slime
     /// </summary>
     public class Game1 : Microsoft.Xna.Framework.Game
     {
-        const int CONTACTLIST_MAX=100;
-
-         public static ContactResult[] ContactList = new ContactResult[CONTACTLIST_MAX];
+         public static ContactResult[] ContactList = new ContactResult[GlobalParam.CONTACTLIST_MAX];
 
         //↓Graphics関連
         public static GraphicsDeviceManager graphics;

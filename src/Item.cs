@@ -66,13 +66,13 @@ namespace slime
                 Vec2 ItemPos = Game1.ContactList[i].Shape1.GetBody().GetPosition();
                 // The item is whichever body of the pair is not the player's. Its tag is cleared
                 // when it is taken, so a second contact with it in this list matches nothing.
-                Box2DX.Dynamics.Body ItemBody = (int)Game1.ContactList[i].Shape1.GetBody().GetUserData() % 1000 / ITEM_MAX == 1 ? Game1.ContactList[i].Shape2.GetBody() : Game1.ContactList[i].Shape1.GetBody();
+                Box2DX.Dynamics.Body ItemBody = (int)Game1.ContactList[i].Shape1.GetBody().GetUserData() % 1000 / 100 == 1 ? Game1.ContactList[i].Shape2.GetBody() : Game1.ContactList[i].Shape1.GetBody();
 
                 // A body matches the pickup range when its user data mod 1000 lies in 100..199.
                 // The other body's user data mod 1000 picks the kind: 250 to 255. Both orders of
                 // Shape1/Shape2 are tested because the contact pair order is not fixed.
-                if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / ITEM_MAX == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 250) ||
-                    (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 250) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / ITEM_MAX == 1))
+                if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / 100 == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 250) ||
+                    (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 250) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / 100 == 1))
                 {
                     // Effect 1 is applied once on the next ItemCount tick and then clears itself.
                     item_type = 1; //Life
@@ -88,8 +88,8 @@ namespace slime
                     GlobalParam.b2dWorld.DestroyBody(ItemBody);
                     ItemBody.SetUserData(0);
                 }
-                else if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / ITEM_MAX == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 251) ||
-                    (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 251) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / ITEM_MAX == 1))
+                else if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / 100 == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 251) ||
+                    (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 251) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / 100 == 1))
                 {
                     item_type = 2; //Rot1a
                     //アイテムの取得メソッド
@@ -103,8 +103,8 @@ namespace slime
                     GlobalParam.b2dWorld.DestroyBody(ItemBody);
                     ItemBody.SetUserData(0);
                 }
-                else if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / ITEM_MAX == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 252) ||
-                    (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 252) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / ITEM_MAX == 1))
+                else if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / 100 == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 252) ||
+                    (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 252) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / 100 == 1))
                 {
                     item_type = 3; //Rot1b
                     //アイテムの取得メソッド
@@ -118,8 +118,8 @@ namespace slime
                     GlobalParam.b2dWorld.DestroyBody(ItemBody);
                     ItemBody.SetUserData(0);
                 }
-                else if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / ITEM_MAX == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 253) ||
-                    (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 253) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / ITEM_MAX == 1))
+                else if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / 100 == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 253) ||
+                    (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 253) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / 100 == 1))
                 {
                     item_type = 4; //Jump1a
                     //アイテムの取得メソッド
@@ -133,8 +133,8 @@ namespace slime
                     GlobalParam.b2dWorld.DestroyBody(ItemBody);
                     ItemBody.SetUserData(0);
                 }
-                else if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / ITEM_MAX == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 254) ||
-                    (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 254) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / ITEM_MAX == 1))
+                else if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / 100 == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 254) ||
+                    (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 254) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / 100 == 1))
                 {
                     item_type = 5; //Jump1b
                     //アイテムの取得メソッド
@@ -148,8 +148,8 @@ namespace slime
                     GlobalParam.b2dWorld.DestroyBody(ItemBody);
                     ItemBody.SetUserData(0);
                 }
-                else if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / ITEM_MAX == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 255) ||
-                    (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 255) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / ITEM_MAX == 1))
+                else if ((((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 / 100 == 1) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 == 255) ||
+                    (((int)(Game1.ContactList[i].Shape1.GetBody().GetUserData()) % 1000 == 255) && (int)Game1.ContactList[i].Shape2.GetBody().GetUserData() % 1000 / 100 == 1))
                 {
                     // Rand.Next() is non-negative, so this yields 1..8. The random pickup can give
                     // any effect, including MP (8), which no fixed pickup code maps to.

@@ -15,16 +15,14 @@ namespace slime
         }
         public override void Result(ContactResult point)
         {
-            const int Floor = 1;
-            const int Stick = 5;
             // Stops recording after one hundred contacts, so each step keeps at most one hundred
             // records.
-            if (Game1.numContactList < 100)
+            if (Game1.numContactList < GlobalParam.CONTACTLIST_MAX)
             {
                 // The hundreds digit of a body's user data gives its kind; for example, 2150 %
-                // 1000 / 100 is 1, a floor. The value 2025 is matched whole.
-                if ((int)point.Shape1.GetBody().GetUserData() % 1000 / 100 == Floor || (int)point.Shape2.GetBody().GetUserData() % 1000 / 100 == Floor
-                    || (int)point.Shape1.GetBody().GetUserData() % 1000 / 100 == Stick || (int)point.Shape2.GetBody().GetUserData() % 1000 / 100 == Stick
+                // 1000 / 100 is 1, the slime. The value 2025 is matched whole.
+                if ((int)point.Shape1.GetBody().GetUserData() % 1000 / 100 == GlobalParam.USERDATA_BOX_SLIME || (int)point.Shape2.GetBody().GetUserData() % 1000 / 100 == GlobalParam.USERDATA_BOX_SLIME
+                    || (int)point.Shape1.GetBody().GetUserData() % 1000 / 100 == GlobalParam.USERDATA_BOX_FAN || (int)point.Shape2.GetBody().GetUserData() % 1000 / 100 == GlobalParam.USERDATA_BOX_FAN
                       || ((int)point.Shape1.GetBody().GetUserData() == 2025) || ((int)point.Shape2.GetBody().GetUserData() == 2025))
                 {
                     // Records nothing once the stage is cleared or a fade is running.
