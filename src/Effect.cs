@@ -356,9 +356,6 @@ namespace slime
                     // 40.
                     pos.Y = 640 - pos.Y;
 
-                    //回転
-                    float a_pos = body.GetAngle();
-
                     // This global is overwritten for every drawn flare, so after the loop it holds
                     // the last active flare's position; anything else reading it during this frame
                     // sees that value.
@@ -542,9 +539,6 @@ namespace slime
                     }
                     pos = body.GetPosition();
                     pos.Y = 640 - pos.Y;
-
-                    //回転
-                    float a_pos = body.GetAngle();
 
                     GlobalParam.gPos_Box.X = pos.X;
                     GlobalParam.gPos_Box.Y = pos.Y;
@@ -825,9 +819,6 @@ namespace slime
                     pos = body.GetPosition();
                     pos.Y = 640 - pos.Y;
 
-                    //回転
-                    float a_pos = body.GetAngle();
-                    
                     GlobalParam.gPos_Box.X = pos.X;
                     GlobalParam.gPos_Box.Y = pos.Y;
 
@@ -955,9 +946,6 @@ namespace slime
                     pos = body.GetPosition();
                     pos.Y = 640 - pos.Y;
 
-                    //回転
-                    float a_pos = body.GetAngle();
-                    
                     GlobalParam.gPos_Box.X = pos.X;
                     GlobalParam.gPos_Box.Y = pos.Y;
 
@@ -1569,9 +1557,6 @@ namespace slime
                     pos = body.GetPosition();
                     pos.Y = 620 - pos.Y;
 
-                    //回転
-                    float a_pos = body.GetAngle();
-                    
                     GlobalParam.gPos_Box.X = pos.X;
                     GlobalParam.gPos_Box.Y = pos.Y;
 
@@ -1708,9 +1693,6 @@ namespace slime
                     pos = body.GetPosition();
                     pos.Y = 620 - pos.Y;
 
-                    //回転
-                    float a_pos = body.GetAngle();
-
                     GlobalParam.gPos_Box.X = pos.X;
                     GlobalParam.gPos_Box.Y = pos.Y;
 
@@ -1839,9 +1821,6 @@ namespace slime
                     pos = body.GetPosition();
                     pos.Y = 640 - pos.Y;
 
-                    //回転
-                    float a_pos = body.GetAngle();
-
                     GlobalParam.gPos_Box.X = pos.X;
                     GlobalParam.gPos_Box.Y = pos.Y;
 
@@ -1956,9 +1935,6 @@ namespace slime
                     pos = body.GetPosition();
                     pos.Y = 640 - pos.Y;
 
-                    //回転
-                    float a_pos = body.GetAngle();
-                    
                     GlobalParam.gPos_Box.X = pos.X;
                     GlobalParam.gPos_Box.Y = pos.Y;
 

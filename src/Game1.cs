@@ -617,7 +617,6 @@ namespace slime
             Rectangle r_Help1_1 = new Rectangle(128 * GlobalParam.HelpChange_X, 0, 128, 64);
             Rectangle r_Help1_2 = new Rectangle(128 * GlobalParam.HelpChange_X, 0, 128, 64);
             Rectangle r_Help2_1 = new Rectangle(128 * GlobalParam.HelpChange_X,0, 128, 64);
-            Rectangle r_Help2_2 = new Rectangle(128 * GlobalParam.HelpChange_X,0, 128, 64);
 
             switch (GlobalParam.GameMode)
             {
@@ -996,7 +995,6 @@ namespace slime
                         Rectangle r_EndRollRock = new Rectangle(0, 0, 400, 640);
                         Rectangle r_EndRollSlime;
                         r_EndRollSlime = new Rectangle(GlobalParam.EndDraw_X, 0, 32, 64);
-                        Rectangle r19 = new Rectangle(0, 0, 400, 640);
 
                         spriteBatch.Begin();
 

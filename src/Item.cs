@@ -56,7 +56,7 @@ namespace slime
         private const int ITEM_COUNT = 900; //item count
 
         /* item */
-        public static void ItemGet(Box2DX.Dynamics.Body body)
+        public static void ItemGet(Body body)
         {
             //アイテムと主人公の接触判定
             for (int i = 0; i < Game1.numContactList; i++)
@@ -66,7 +66,7 @@ namespace slime
                 Vec2 ItemPos = Game1.ContactList[i].Shape1.GetBody().GetPosition();
                 // The item is whichever body of the pair is not the player's. Its tag is cleared
                 // when it is taken, so a second contact with it in this list matches nothing.
-                Box2DX.Dynamics.Body ItemBody = (int)Game1.ContactList[i].Shape1.GetBody().GetUserData() % 1000 / 100 == 1 ? Game1.ContactList[i].Shape2.GetBody() : Game1.ContactList[i].Shape1.GetBody();
+                Body ItemBody = (int)Game1.ContactList[i].Shape1.GetBody().GetUserData() % 1000 / 100 == 1 ? Game1.ContactList[i].Shape2.GetBody() : Game1.ContactList[i].Shape1.GetBody();
 
                 // A body matches the pickup range when its user data mod 1000 lies in 100..199.
                 // The other body's user data mod 1000 picks the kind: 250 to 255. Both orders of

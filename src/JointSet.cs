@@ -19,12 +19,11 @@ namespace slime
         /// <returns>回転系のジョイント</returns>
         public static RevoluteJoint WorldCenterJoint(Body body1, Body body2)
         {
-            RevoluteJointDef KansetuDef = new RevoluteJointDef();
+            RevoluteJointDef jointDef = new RevoluteJointDef();
             // The anchor is the wheel's world center, so the wheel spins about its own middle
             // rather than an edge.
-            KansetuDef.Initialize(body1, body2, body1.GetWorldCenter());
-            RevoluteJoint KansetuDef2 = (RevoluteJoint)GlobalParam.b2dWorld.CreateJoint(KansetuDef);
-            return KansetuDef2;
+            jointDef.Initialize(body1, body2, body1.GetWorldCenter());
+            return (RevoluteJoint)GlobalParam.b2dWorld.CreateJoint(jointDef);
         }
     }
 }

@@ -34,8 +34,6 @@ namespace slime
 
          
 
-         // The velocity read here is never used afterwards; only the zeroing below has an effect.
-         Vec2 Velo = Box.GetLinearVelocity();
          // Linear and angular velocity are cleared before the joint is made, so the body starts
          // the turn at rest.
          Box.SetLinearVelocity(new Vec2(0, 0));
@@ -46,8 +44,8 @@ namespace slime
            Joint2 = SpinJoint(Box, Box_S,world);
 
           GlobalParam.pSound_Vibration.Play();
-          // Vibration starts at full strength on both motors; vibration_flag and the two levels stay
-          // in shared state for code elsewhere to read.
+          // Vibration starts at full strength on both motors; vibration_flag and the two levels
+          // stay in shared state for code elsewhere to read.
           GlobalParam.vibration_flag = true;
           GlobalParam.vibration_L = 1f;
           GlobalParam.vibration_R = 1f;
@@ -56,41 +54,34 @@ namespace slime
              
 
 
-         // LH is only advanced at the end of the body, so every entry is visited once, from 0 up
-         // to numContactList - 1.
-         for (int LH = 0; LH < Game1.numContactList; )
+         for (int i = 0; i < Game1.numContactList; i++)
          {
              // The outer test passes when body one's user data modulo 100 is 16 to 19, or when it
              // is 20 to 23 and body two's user data divided by 100 is 1. Because && binds tighter
              // than ||, the second check applies only to the 20 to 23 group.
-             if (((int)Game1.ContactList[LH].Shape1.GetBody().GetUserData() % TYPE_CHANGE) == 16 ||
-              17 == ((int)Game1.ContactList[LH].Shape1.GetBody().GetUserData() % TYPE_CHANGE) ||
-              ((int)Game1.ContactList[LH].Shape1.GetBody().GetUserData() % TYPE_CHANGE) == 18 ||
-              ((int)Game1.ContactList[LH].Shape1.GetBody().GetUserData() % TYPE_CHANGE) == 19 ||
+             if (((int)Game1.ContactList[i].Shape1.GetBody().GetUserData() % TYPE_CHANGE) == 16 ||
+              17 == ((int)Game1.ContactList[i].Shape1.GetBody().GetUserData() % TYPE_CHANGE) ||
+              ((int)Game1.ContactList[i].Shape1.GetBody().GetUserData() % TYPE_CHANGE) == 18 ||
+              ((int)Game1.ContactList[i].Shape1.GetBody().GetUserData() % TYPE_CHANGE) == 19 ||
 
-              (((int)Game1.ContactList[LH].Shape1.GetBody().GetUserData() % TYPE_CHANGE) == 20 ||
-              ((int)Game1.ContactList[LH].Shape1.GetBody().GetUserData() % TYPE_CHANGE) == 21 ||
-              ((int)Game1.ContactList[LH].Shape1.GetBody().GetUserData() % TYPE_CHANGE) == 22 ||
-              ((int)Game1.ContactList[LH].Shape1.GetBody().GetUserData() % TYPE_CHANGE) == 23) &&
-             1 == ((int)Game1.ContactList[LH].Shape2.GetBody().GetUserData() / TYPE_CHANGE))
+              (((int)Game1.ContactList[i].Shape1.GetBody().GetUserData() % TYPE_CHANGE) == 20 ||
+              ((int)Game1.ContactList[i].Shape1.GetBody().GetUserData() % TYPE_CHANGE) == 21 ||
+              ((int)Game1.ContactList[i].Shape1.GetBody().GetUserData() % TYPE_CHANGE) == 22 ||
+              ((int)Game1.ContactList[i].Shape1.GetBody().GetUserData() % TYPE_CHANGE) == 23) &&
+             1 == ((int)Game1.ContactList[i].Shape2.GetBody().GetUserData() / TYPE_CHANGE))
              {
                  // Only the matching contact's first body, the magnet, is relabelled, once for
                  // each match.
-                 int i = LH;
-                 {
-                     get_data = (int)Game1.ContactList[i].Shape1.GetBody().GetUserData();
-                     // Shifting left by 6 and then arithmetically right by 6 drops the top 6 bits
-                     // of the 32-bit value and sign-extends bit 25. For example, 17 is unchanged
-                     // and becomes 1017 after the next line.
-                     get_data = get_data << 6 >> 6;
-                     // Adding 1000 moves the value up by ten TYPE_CHANGE steps and leaves the
-                     // value modulo 100 unchanged, so 17 becomes 1017.
-                     get_data += 1000;
-                    Game1.ContactList[i].Shape1.GetBody().SetUserData(get_data);
-
-                 }
+                 get_data = (int)Game1.ContactList[i].Shape1.GetBody().GetUserData();
+                 // Shifting left by 6 and then arithmetically right by 6 drops the top 6 bits
+                 // of the 32-bit value and sign-extends bit 25. For example, 17 is unchanged
+                 // and becomes 1017 after the next line.
+                 get_data = get_data << 6 >> 6;
+                 // Adding 1000 moves the value up by ten TYPE_CHANGE steps and leaves the
+                 // value modulo 100 unchanged, so 17 becomes 1017.
+                 get_data += 1000;
+                 Game1.ContactList[i].Shape1.GetBody().SetUserData(get_data);
              }
-             ++LH;
          }
               
      }
@@ -101,9 +92,6 @@ namespace slime
      /// </summary>
      public static int Spin2(World world, Body Box, Body Box_S,int spinflag)
      {
-         // angle is read but not used; progress is tracked through Gravity_Rot instead.
-         float angle = Box.GetAngle();
-
          switch (GlobalParam.SpinType)
          {
              case 0:
@@ -155,8 +143,6 @@ namespace slime
      public static void Spin3(World world, Body Box, Body Box_S,int spinflag)
      {
 
-         // shapeDef is created but never used.
-         ShapeDef shapeDef = new ShapeDef();
          // Joint2 must still be the joint from Spin1; calling this twice without a new Spin1 would
          // pass an already-destroyed joint.
          world.DestroyJoint(Joint2);
