@@ -542,8 +542,8 @@ namespace slime
                         // angle.
                         if (GlobalParam.Gravity_Rot < -3.14f)
                         {
-                            GlobalParam.PlusAngle += (float)6.28;
-                            GlobalParam.Gravity_Rot += (float)6.28;
+                            GlobalParam.PlusAngle += 6.28f;
+                            GlobalParam.Gravity_Rot += 6.28f;
                         }
                     }
 
@@ -582,8 +582,8 @@ namespace slime
 
                     if (GlobalParam.Gravity_Rot < -3.14f)
                     {
-                        GlobalParam.PlusAngle += (float)6.28;
-                        GlobalParam.Gravity_Rot += (float)6.28;
+                        GlobalParam.PlusAngle += 6.28f;
+                        GlobalParam.Gravity_Rot += 6.28f;
                     }
                 }
                 if (GlobalParam.padState[GlobalParam.padNumber].Triggers.Right > 0.4 && GlobalParam.Gravity_Rot < GlobalParam.PlusAngle + GlobalParam.Spin_Limit && GlobalParam.Mp_X > 0)
@@ -634,8 +634,8 @@ namespace slime
                         // angle jumps a full turn.
                         if (GlobalParam.Gravity_Rot > 3.14f)
                         {
-                            GlobalParam.PlusAngle -= (float)6.28;
-                            GlobalParam.Gravity_Rot -= (float)6.28;
+                            GlobalParam.PlusAngle -= 6.28f;
+                            GlobalParam.Gravity_Rot -= 6.28f;
                             return;
                         }
                     }
@@ -674,8 +674,8 @@ namespace slime
 
                     if (GlobalParam.Gravity_Rot > 3.14f)
                     {
-                        GlobalParam.PlusAngle -= (float)6.28;
-                        GlobalParam.Gravity_Rot -= (float)6.28;
+                        GlobalParam.PlusAngle -= 6.28f;
+                        GlobalParam.Gravity_Rot -= 6.28f;
                     }
                 }
             }

@@ -296,19 +296,19 @@ namespace slime
                     {
                         case 1:
                             //上向き
-                            Flare[i].body.ApplyImpulse(new Vec2((float)(Rand.Next() % 50000 - 10000), (float)(Rand.Next() % 20000)), Flare[i].body.GetPosition());
+                            Flare[i].body.ApplyImpulse(new Vec2(Rand.Next() % 50000 - 10000, Rand.Next() % 20000), Flare[i].body.GetPosition());
                             break;
                         case 2:
                             //左向き
-                            Flare[i].body.ApplyImpulse(new Vec2((float)(Rand.Next() % 20000), (float)(Rand.Next() % 50000 - 10000)), Flare[i].body.GetPosition());
+                            Flare[i].body.ApplyImpulse(new Vec2(Rand.Next() % 20000, Rand.Next() % 50000 - 10000), Flare[i].body.GetPosition());
                             break;
                         case 3:
                             //右向き
-                            Flare[i].body.ApplyImpulse(new Vec2((float)(Rand.Next() % 50000 - 10000), (float)(-(Rand.Next() % 20000))), Flare[i].body.GetPosition());
+                            Flare[i].body.ApplyImpulse(new Vec2(Rand.Next() % 50000 - 10000, -(Rand.Next() % 20000)), Flare[i].body.GetPosition());
                             break;
                         case 4:
                             //下向き
-                            Flare[i].body.ApplyImpulse(new Vec2((float)(Rand.Next() % 20000), (float)(Rand.Next() % 50000 - 10000)), Flare[i].body.GetPosition());
+                            Flare[i].body.ApplyImpulse(new Vec2(Rand.Next() % 20000, Rand.Next() % 50000 - 10000), Flare[i].body.GetPosition());
                             break;
                     }
 
@@ -881,7 +881,7 @@ namespace slime
                         world.DestroyBody(FIRE[i].body);                   //Body削除
                     }
 
-                    FIRE[i].scaling += (float)0.048;
+                    FIRE[i].scaling += 0.048f;
                 }
             }
         }
@@ -1869,7 +1869,7 @@ namespace slime
                         SMOKE[i].active = false;
                         world.DestroyBody(SMOKE[i].body);                   //Body削除
                     }
-                    SMOKE[i].scaling += (float)0.04;
+                    SMOKE[i].scaling += 0.04f;
                 }
             }
         }

@@ -762,7 +762,7 @@ namespace slime
                        SpriteSortMode.BackToFront, SaveStateMode.None, screen_matrix_slide);
                     spriteBatch.Draw(GlobalParam.pTexture_BackGround, new Vector2(0f, 0f),
                         new Rectangle(0, 0, 1024, 1024),
-                     new Color((byte)(150), (byte)(150), (byte)(150)), 0, new Vector2(512, 512), 1.0f, SpriteEffects.None, 0);
+                     new Color(150, 150, 150), 0, new Vector2(512, 512), 1.0f, SpriteEffects.None, 0);
 
                     spriteBatch.End();
                     #endregion
