@@ -75,7 +75,7 @@ namespace slime
             // it is written back after every contact, not just after a bounce.
             for (int Count = 0; Count < Game1.numContactList; Count++)
             {
-                float Velocity,NewVelocity;
+                float Velocity,Ratio;
 
                 Velocity = vel.Length();
 
@@ -128,8 +128,8 @@ namespace slime
                             // not depend on the incoming speed. For example, with vel = (30,
                             // -400), the length is about 401. With a jump of 370 the ratio is
                             // about 0.92, so Y becomes about -369 and X is left unchanged.
-                            NewVelocity = jump_velocity / Velocity;
-                            vel.Y = vel.Y * NewVelocity;
+                            Ratio = jump_velocity / Velocity;
+                            vel.Y = vel.Y * Ratio;
                         }
                         else if ((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % 1000 / 100 == 1 ||
                             (int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % 1000 / 100 == 1)
@@ -168,8 +168,8 @@ namespace slime
                             }
 
 
-                            NewVelocity = jump_velocity / Velocity;
-                            vel.X = vel.X * NewVelocity;
+                            Ratio = jump_velocity / Velocity;
+                            vel.X = vel.X * Ratio;
                         }
                         else if ((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % 1000 / 100 == 1 ||
                             (int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % 1000 / 100 == 1)
@@ -214,8 +214,8 @@ namespace slime
                             }
 
 
-                            NewVelocity = jump_velocity / Velocity;
-                            vel.Y = vel.Y * NewVelocity;
+                            Ratio = jump_velocity / Velocity;
+                            vel.Y = vel.Y * Ratio;
                         }
                         else if ((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % 1000 / 100 == 1 ||
                             (int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % 1000 / 100 == 1)
@@ -254,8 +254,8 @@ namespace slime
                             }
 
 
-                            NewVelocity = jump_velocity / Velocity;
-                            vel.X = vel.X * NewVelocity;
+                            Ratio = jump_velocity / Velocity;
+                            vel.X = vel.X * Ratio;
                         }
                         else if ((int)Game1.ContactList[Count].Shape1.GetBody().GetUserData() % 1000 / 100 == 1 ||
                             (int)Game1.ContactList[Count].Shape2.GetBody().GetUserData() % 1000 / 100 == 1)
@@ -285,185 +285,185 @@ namespace slime
         /// </summary>
         public static void MoveControl(Body body)
         {
-            Vec2 impt;
-            Vec2 impt1 = new Vec2(0.0f, 0.0f);
+            Vec2 vel;
+            Vec2 impulse = new Vec2(0.0f, 0.0f);
 
-            impt = body.GetLinearVelocity();
+            vel = body.GetLinearVelocity();
 
             switch (GlobalParam.Gravity_Rot_Type)
             {
                 case 1:
 
-                    impt1.Y = 0;
+                    impulse.Y = 0;
 
-                    if (impt.X > 200.0f)
+                    if (vel.X > 200.0f)
                     {
-                        impt1.X = -1000.0f;
+                        impulse.X = -1000.0f;
                     }
-                    else if (impt.X > 150.0f)
+                    else if (vel.X > 150.0f)
                     {
-                        impt1.X = -500.0f;
+                        impulse.X = -500.0f;
                     }
-                    else if (impt.X > 100.0f)
+                    else if (vel.X > 100.0f)
                     {
-                        impt1.X = -350.0f;
+                        impulse.X = -350.0f;
                     }
-                    else if (impt.X > 50.0f)
+                    else if (vel.X > 50.0f)
                     {
-                        impt1.X = -200.0f;
+                        impulse.X = -200.0f;
                     }
 
                     // Band 1 has an extra 2000 step for fast leftward drift below -600. The other
                     // bands stop at 1000.
-                    if (impt.X < -600.0f)
+                    if (vel.X < -600.0f)
                     {
-                        impt1.X = 2000.0f;
+                        impulse.X = 2000.0f;
                     }
-                    else if (impt.X < -200.0f)
+                    else if (vel.X < -200.0f)
                     {
-                        impt1.X = 1000.0f;
+                        impulse.X = 1000.0f;
                     }
-                    else if (impt.X < -150.0f)
+                    else if (vel.X < -150.0f)
                     {
-                        impt1.X = 500.0f;
+                        impulse.X = 500.0f;
                     }
-                    else if (impt.X < -100.0f)
+                    else if (vel.X < -100.0f)
                     {
-                        impt1.X = 350.0f;
+                        impulse.X = 350.0f;
                     }
-                    else if (impt.X < -50.0f)
+                    else if (vel.X < -50.0f)
                     {
-                        impt1.X = 200.0f;
+                        impulse.X = 200.0f;
                     }
 
                     // The impulse goes through the centre, so it changes speed without adding
                     // spin. A zero vector leaves the body unchanged.
-                    body.ApplyImpulse(impt1, body.GetPosition());
+                    body.ApplyImpulse(impulse, body.GetPosition());
 
                     break;
                 case 2:
 
-                    impt1.X = 0;
+                    impulse.X = 0;
 
-                    if (impt.Y < -200.0f)
+                    if (vel.Y < -200.0f)
                     {
-                        impt1.Y = 1000.0f;
+                        impulse.Y = 1000.0f;
                     }
-                    else if (impt.Y < -150.0f)
+                    else if (vel.Y < -150.0f)
                     {
-                        impt1.Y = 500.0f;
+                        impulse.Y = 500.0f;
                     }
-                    else if (impt.Y < -100.0f)
+                    else if (vel.Y < -100.0f)
                     {
-                        impt1.Y = 350.0f;
+                        impulse.Y = 350.0f;
                     }
-                    else if (impt.Y < -50.0f)
+                    else if (vel.Y < -50.0f)
                     {
-                        impt1.Y = 200.0f;
+                        impulse.Y = 200.0f;
                     }
 
                     // Band 2 pushes back more weakly against positive Y drift (at most 500) than
                     // against negative drift (1000).
-                    if (impt.Y > 200.0f)
+                    if (vel.Y > 200.0f)
                     {
-                        impt1.Y = -500.0f;
+                        impulse.Y = -500.0f;
                     }
-                    else if (impt.Y > 150.0f)
+                    else if (vel.Y > 150.0f)
                     {
-                        impt1.Y = -200.0f;
+                        impulse.Y = -200.0f;
                     }
-                    else if (impt.Y > 100.0f)
+                    else if (vel.Y > 100.0f)
                     {
-                        impt1.Y = -150.0f;
+                        impulse.Y = -150.0f;
                     }
-                    else if (impt.Y > 50.0f)
+                    else if (vel.Y > 50.0f)
                     {
-                        impt1.Y = -70.0f;
+                        impulse.Y = -70.0f;
                     }
 
-                    body.ApplyImpulse(impt1, body.GetPosition());
+                    body.ApplyImpulse(impulse, body.GetPosition());
 
                     break;
                 case 3:
 
-                    impt1.Y = 0;
+                    impulse.Y = 0;
 
-                    if (impt.X < -200.0f)
+                    if (vel.X < -200.0f)
                     {
-                        impt1.X = 1000.0f;
+                        impulse.X = 1000.0f;
                     }
-                    else if (impt.X < -150.0f)
+                    else if (vel.X < -150.0f)
                     {
-                        impt1.X = 500.0f;
+                        impulse.X = 500.0f;
                     }
-                    else if (impt.X < -100.0f)
+                    else if (vel.X < -100.0f)
                     {
-                        impt1.X = 350.0f;
+                        impulse.X = 350.0f;
                     }
-                    else if (impt.X < -50.0f)
+                    else if (vel.X < -50.0f)
                     {
-                        impt1.X = 200.0f;
-                    }
-
-                    if (impt.X > 200.0f)
-                    {
-                        impt1.X = -1000.0f;
-                    }
-                    else if (impt.X > 150.0f)
-                    {
-                        impt1.X = -500.0f;
-                    }
-                    else if (impt.X > 100.0f)
-                    {
-                        impt1.X = -350.0f;
-                    }
-                    else if (impt.X > 50.0f)
-                    {
-                        impt1.X = -200.0f;
+                        impulse.X = 200.0f;
                     }
 
-                    body.ApplyImpulse(impt1, body.GetPosition());
+                    if (vel.X > 200.0f)
+                    {
+                        impulse.X = -1000.0f;
+                    }
+                    else if (vel.X > 150.0f)
+                    {
+                        impulse.X = -500.0f;
+                    }
+                    else if (vel.X > 100.0f)
+                    {
+                        impulse.X = -350.0f;
+                    }
+                    else if (vel.X > 50.0f)
+                    {
+                        impulse.X = -200.0f;
+                    }
+
+                    body.ApplyImpulse(impulse, body.GetPosition());
 
                     break;
                 case 4:
 
-                    impt1.X = 0;
+                    impulse.X = 0;
 
-                    if (impt.Y > 200.0f)
+                    if (vel.Y > 200.0f)
                     {
-                        impt1.Y = -1000.0f;
+                        impulse.Y = -1000.0f;
                     }
-                    else if (impt.Y > 150.0f)
+                    else if (vel.Y > 150.0f)
                     {
-                        impt1.Y = -500.0f;
+                        impulse.Y = -500.0f;
                     }
-                    else if (impt.Y > 100.0f)
+                    else if (vel.Y > 100.0f)
                     {
-                        impt1.Y = -350.0f;
+                        impulse.Y = -350.0f;
                     }
-                    else if (impt.Y > 50.0f)
+                    else if (vel.Y > 50.0f)
                     {
-                        impt1.Y = -200.0f;
-                    }
-
-                    if (impt.Y < -200.0f)
-                    {
-                        impt1.Y = 1000.0f;
-                    }
-                    else if (impt.Y < -150.0f)
-                    {
-                        impt1.Y = 500.0f;
-                    }
-                    else if (impt.Y < -100.0f)
-                    {
-                        impt1.Y = 350.0f;
-                    }
-                    else if (impt.Y < -50.0f)
-                    {
-                        impt1.Y = 200.0f;
+                        impulse.Y = -200.0f;
                     }
 
-                    body.ApplyImpulse(impt1, body.GetPosition());
+                    if (vel.Y < -200.0f)
+                    {
+                        impulse.Y = 1000.0f;
+                    }
+                    else if (vel.Y < -150.0f)
+                    {
+                        impulse.Y = 500.0f;
+                    }
+                    else if (vel.Y < -100.0f)
+                    {
+                        impulse.Y = 350.0f;
+                    }
+                    else if (vel.Y < -50.0f)
+                    {
+                        impulse.Y = 200.0f;
+                    }
+
+                    body.ApplyImpulse(impulse, body.GetPosition());
 
                     break;
             }

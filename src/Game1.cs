@@ -215,7 +215,7 @@ namespace slime
                         {
                             // The pad that pressed Start becomes padNumber. Play and the demo read
                             // only that pad from then on.
-                            getGamepadState();
+                            SelectGamepad();
                             GlobalParam.Button_Flag = 1;
                             GlobalParam.pSound_GameStart.Play();
                         }//if (BTitle_Flag==0)
@@ -376,15 +376,15 @@ namespace slime
                         // when the body moves faster than 100 on either axis.
                         if (GlobalParam.Trace_Count > 1)
                         {
-                            Vec2 Vec;
-                            Vec2 Directon;
-                            Vec = GlobalParam.b2dSlime.GetPosition();
-                            Directon = GlobalParam.b2dSlime.GetLinearVelocity();
-                            if (Directon.X < 0) Directon.X *= -1.0f;
-                            if (Directon.Y < 0) Directon.Y *= -1.0f;
-                            if (System.Math.Abs(Directon.X) > 100 || System.Math.Abs(Directon.Y) > 100)
+                            Vec2 pos;
+                            Vec2 vel;
+                            pos = GlobalParam.b2dSlime.GetPosition();
+                            vel = GlobalParam.b2dSlime.GetLinearVelocity();
+                            if (vel.X < 0) vel.X *= -1.0f;
+                            if (vel.Y < 0) vel.Y *= -1.0f;
+                            if (System.Math.Abs(vel.X) > 100 || System.Math.Abs(vel.Y) > 100)
                             {
-                                Effect.TraceOn(Vec);
+                                Effect.TraceOn(pos);
                             }
                             Effect.TraceMove(GlobalParam.b2dWorld);
 
@@ -657,10 +657,10 @@ namespace slime
                     // visible on TVs that overscan.
                     spriteBatch.Draw(GlobalParam.pTexture_Button, new Vector2(150, view.TitleSafeArea.Bottom - 200), r_Button2, GlobalParam.ButtonColor);
 
-                    string scoresample;
+                    string hiscore_show;
 
-                    scoresample = "HI SCORE " + GlobalParam.HiScore;
-                    spriteBatch.DrawString(pFont_Arial, scoresample,
+                    hiscore_show = "HI SCORE " + GlobalParam.HiScore;
+                    spriteBatch.DrawString(pFont_Arial, hiscore_show,
                     new Vector2(view.TitleSafeArea.Right - 300, view.TitleSafeArea.Top + 10), new Color(255, 0, 0));
 
                     spriteBatch.End();
@@ -831,9 +831,9 @@ namespace slime
                     HP = "HP " + Convert.ToString(Convert.ToInt32(GlobalParam.Life_X) - 1);
                     spriteBatch.DrawString(pFont_impact, HP, new Vector2(view.TitleSafeArea.Left + 20, view.TitleSafeArea.Top + 12), new Color(255, 0, 0));//文字描画
 
-                    string Mp;
-                    Mp = "/ 9999";
-                    spriteBatch.DrawString(pFont_impact, Mp, new Vector2(view.TitleSafeArea.Left + 105, view.TitleSafeArea.Top + 12), new Color(255, 0, 0));//文字描画
+                    string HP_Max;
+                    HP_Max = "/ 9999";
+                    spriteBatch.DrawString(pFont_impact, HP_Max, new Vector2(view.TitleSafeArea.Left + 105, view.TitleSafeArea.Top + 12), new Color(255, 0, 0));//文字描画
                     spriteBatch.End();
 
                     Item.ItemDraw();
@@ -1104,8 +1104,8 @@ namespace slime
         //*********************************************************************************************
 
 
-        #region getGamepadState()
-        private static void getGamepadState()
+        #region SelectGamepad()
+        private static void SelectGamepad()
         {
             // 1P目から4P目の順に調べ、最初にStartを押しているパッドを使う
             GamePadState gamepadState = GamePad.GetState(PlayerIndex.One);
@@ -1137,7 +1137,7 @@ namespace slime
             if (gamepadButton.Start == ButtonState.Pressed)
                 GlobalParam.padNumber = 3;
 
-        }//getGamepadState()
+        }//SelectGamepad()
         #endregion
 
 

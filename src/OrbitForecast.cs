@@ -32,9 +32,9 @@ namespace slime
                 // There is one slot per body, indexed by its place in the body list, so a world
                 // may hold at most 2048 bodies.
                 Vec2[] vel = new Vec2[1024 * 2];//速度代入用
-                Vec2[] posi = new Vec2[1024 * 2];//位置代入用
-                float[] rote = new float[1024 * 2];//角度代入用
-                float[] rote_vel = new float[1024 * 2];//角速度用
+                Vec2[] pos = new Vec2[1024 * 2];//位置代入用
+                float[] rot = new float[1024 * 2];//角度代入用
+                float[] rot_vel = new float[1024 * 2];//角速度用
 
                 int i = 0;
 
@@ -45,9 +45,9 @@ namespace slime
                     // 2025.
                     if (Convert.ToInt32(BodyList.GetUserData()) % 1000 / 100 == 1 || Convert.ToInt32(BodyList.GetUserData()) % 1000 / 100 == 6 || Convert.ToInt32(BodyList.GetUserData()) % 1000 / 100 == 4 || Convert.ToInt32(BodyList.GetUserData()) % 1000 / 100 == 5 || Convert.ToInt32(BodyList.GetUserData()) % 1000%100==44 || Convert.ToInt32(BodyList.GetUserData()) % 1000 / 100 == 8)
                     {
-                        rote_vel[i] = BodyList.GetAngularVelocity();
-                        rote[i] = BodyList.GetAngle();
-                        posi[i] = BodyList.GetPosition();
+                        rot_vel[i] = BodyList.GetAngularVelocity();
+                        rot[i] = BodyList.GetAngle();
+                        pos[i] = BodyList.GetPosition();
                         vel[i] = BodyList.GetLinearVelocity();
                     }
 
@@ -176,8 +176,8 @@ namespace slime
                     if (Convert.ToInt32(BodyList.GetUserData())==2025 || Convert.ToInt32(BodyList.GetUserData()) % 1000 / 100 == 6 || Convert.ToInt32(BodyList.GetUserData()) % 1000 / 100 == 4 || Convert.ToInt32(BodyList.GetUserData()) % 1000 / 100 == 5 || Convert.ToInt32(BodyList.GetUserData()) % 1000 % 100 == 44 || Convert.ToInt32(BodyList.GetUserData()) % 1000 / 100 == 8)
                     {
                         BodyList.SetLinearVelocity(vel[i]);
-                        BodyList.SetAngularVelocity(rote_vel[i]);
-                        BodyList.SetXForm(posi[i], rote[i]);
+                        BodyList.SetAngularVelocity(rot_vel[i]);
+                        BodyList.SetXForm(pos[i], rot[i]);
                     }
                     i++;
                     BodyList = BodyList.GetNext();
@@ -193,7 +193,7 @@ namespace slime
         }
 
         //接触した物体を戻す
-        public static void ResetParameter(Vec2[] vel,Vec2[] posi,float[]rote,float[]rote_vel)
+        public static void ResetParameter(Vec2[] vel,Vec2[] pos,float[]rot,float[]rot_vel)
         {
             int num;
 
@@ -205,9 +205,9 @@ namespace slime
                     {
                         num = Convert.ToInt32(Game1.ContactList[ct].Shape1.GetBody().GetUserData()) / 10000;
 
-                        Game1.ContactList[ct].Shape1.GetBody().SetAngularVelocity(rote_vel[num]);
+                        Game1.ContactList[ct].Shape1.GetBody().SetAngularVelocity(rot_vel[num]);
                         Game1.ContactList[ct].Shape1.GetBody().SetLinearVelocity(vel[num]);
-                        Game1.ContactList[ct].Shape1.GetBody().SetXForm(posi[num], rote[num]);
+                        Game1.ContactList[ct].Shape1.GetBody().SetXForm(pos[num], rot[num]);
                     }                     
                 }
             }

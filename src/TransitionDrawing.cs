@@ -249,11 +249,11 @@ namespace slime
         public static void BlockDraw()
         {
             // The stage is rotated about its own origin and then shifted to (400, 320). With row
-            // vectors, s_Y * mat rotates first; swapping the operands would rotate the offset as
-            // well.
+            // vectors, rotation * mat rotates first; swapping the operands would rotate the offset
+            // as well.
             GlobalParam.BlockDraw_mat =  Matrix.CreateTranslation(new Vector3(400, 320, 0));
-            Matrix s_Y = Matrix.CreateRotationZ(GlobalParam.Gravity_Rot);
-            GlobalParam.BlockDraw_mat = s_Y * GlobalParam.BlockDraw_mat;
+            Matrix rotation = Matrix.CreateRotationZ(GlobalParam.Gravity_Rot);
+            GlobalParam.BlockDraw_mat = rotation * GlobalParam.BlockDraw_mat;
 
             Game1.spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.FrontToBack, SaveStateMode.None, GlobalParam.BlockDraw_mat);
 
