@@ -15,6 +15,10 @@ namespace slime
         /// <summary>Effect bodies belong to no group the game reads (9 hundred).</summary>
         const int USERDATA_EFFECT = 900;
 
+        /// <summary>The solid 32-pixel tiles: tile, magnets, bumpers, spikes and items.</summary>
+        const string TileKinds = "#mMbBs123456";
+        static readonly int[] TileData = { 210, 216, 220, 242, 243, 299, 250, 251, 252, 253, 254, 255 };
+
         /// <summary>
         /// One map a stage, one 32-pixel cell a character, the last row at the bottom.
         /// # tile, m/M magnet (kinds 16 and 20), b/B bumper (42, 43), r crumbling rock (44),
@@ -22,10 +26,6 @@ namespace slime
         /// starts, G magic circle (goal), F fan, P pendulum pivot with its ghost, W wall,
         /// = bridge. The set body stands seven rows above the floor the slime lands on.
         /// </summary>
-        /// <summary>The solid 32-pixel tiles: tile, magnets, bumpers, spikes and items.</summary>
-        const string TileKinds = "#mMbBs123456";
-        static readonly int[] TileData = { 210, 216, 220, 242, 243, 299, 250, 251, 252, 253, 254, 255 };
-
         static readonly string[][] Maps =
         {
             new[]
