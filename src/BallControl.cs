@@ -519,15 +519,15 @@ namespace slime
 
                         // Every second call picks a jitter offset RX/RY in 0..2, with its sign
                         // flipped when RF is 1.
-                        GlobalParam.Rand_InterVal++;
+                        GlobalParam.Rand_Interval++;
 
-                        if (GlobalParam.Rand_InterVal % 2 == 0)
+                        if (GlobalParam.Rand_Interval % 2 == 0)
                         {
 
                             GlobalParam.RF = rnd.Next(2);
                             GlobalParam.RX = rnd.Next(3);
                             GlobalParam.RY = rnd.Next(3);
-                            GlobalParam.Rand_InterVal = 0;
+                            GlobalParam.Rand_Interval = 0;
                             if (GlobalParam.RF == 1)
                             {
                                 GlobalParam.RX *= -1;
@@ -562,15 +562,15 @@ namespace slime
                         GlobalParam.Rand_Count = 0;
                     }
 
-                    GlobalParam.Rand_InterVal++;
+                    GlobalParam.Rand_Interval++;
 
-                    if (GlobalParam.Rand_InterVal % 2 == 0)
+                    if (GlobalParam.Rand_Interval % 2 == 0)
                     {
 
                         GlobalParam.RF = rnd.Next(2);
                         GlobalParam.RX = rnd.Next(3);
                         GlobalParam.RY = rnd.Next(3);
-                        GlobalParam.Rand_InterVal = 0;
+                        GlobalParam.Rand_Interval = 0;
                         if (GlobalParam.RF == 1)
                         {
                             GlobalParam.RX *= -1;
@@ -611,15 +611,15 @@ namespace slime
                             GlobalParam.Rand_Count = 0;
                         }
 
-                        GlobalParam.Rand_InterVal++;
+                        GlobalParam.Rand_Interval++;
 
-                        if (GlobalParam.Rand_InterVal % 2 == 0)
+                        if (GlobalParam.Rand_Interval % 2 == 0)
                         {
 
                             GlobalParam.RF = rnd.Next(2);
                             GlobalParam.RX = rnd.Next(3);
                             GlobalParam.RY = rnd.Next(3);
-                            GlobalParam.Rand_InterVal = 0;
+                            GlobalParam.Rand_Interval = 0;
                             if (GlobalParam.RF == 1)
                             {
                                 GlobalParam.RX *= -1;
@@ -654,15 +654,15 @@ namespace slime
                         GlobalParam.Rand_Count = 0;
                     }
 
-                    GlobalParam.Rand_InterVal++;
+                    GlobalParam.Rand_Interval++;
 
-                    if (GlobalParam.Rand_InterVal % 2 == 0)
+                    if (GlobalParam.Rand_Interval % 2 == 0)
                     {
 
                         GlobalParam.RF = rnd.Next(2);
                         GlobalParam.RX = rnd.Next(3);
                         GlobalParam.RY = rnd.Next(3);
-                        GlobalParam.Rand_InterVal = 0;
+                        GlobalParam.Rand_Interval = 0;
                         if (GlobalParam.RF == 1)
                         {
                             GlobalParam.RX *= -1;

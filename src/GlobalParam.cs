@@ -192,7 +192,7 @@ namespace slime
         public static bool Dash_Flag = false;
         public static int OperationType = 0;
         public static int Dash_Count = 200;
-        public static int Rand_InterVal = 2;
+        public static int Rand_Interval = 2;
         public static Vector2 gPos_EndRollSlime;
         public static Vector2 gPos_EndRollOrbe;
         public static float LightAlpha = 0;
